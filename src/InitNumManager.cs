@@ -86,7 +86,7 @@ public class InitNumManager : MonoBehaviour
     public void GetLevelCount(GlobalValue.GameMode gamemode, GlobalValue.GameDiffculty diffculty, string diffcultyName)
     {
         int playedCount = 0;
-        if (diffculty == GlobalValue.GameDiffculty.Simple)
+        if (diffculty == GlobalValue.GameDiffculty.easy)
         {
             for (int i = 0; i < 50; i++)
             {
@@ -153,7 +153,7 @@ public class InitNumManager : MonoBehaviour
     {
         if (gamemode==GlobalValue.GameMode.classic)
         {
-            if (diffculty == GlobalValue.GameDiffculty.Simple)
+            if (diffculty == GlobalValue.GameDiffculty.easy)
             {
                 return "EasyMode";
             }
@@ -168,7 +168,7 @@ public class InitNumManager : MonoBehaviour
         }
         else
         {
-            if (diffculty == GlobalValue.GameDiffculty.Simple)
+            if (diffculty == GlobalValue.GameDiffculty.easy)
             {
                 return "EasyModeOfAdv";
             }
@@ -193,7 +193,7 @@ public class InitNumManager : MonoBehaviour
     {
         if (gamemode == GlobalValue.GameMode.classic)
         {
-            if (diffculty == GlobalValue.GameDiffculty.Simple)
+            if (diffculty == GlobalValue.GameDiffculty.easy)
             {
                 return "Easy"+middlename+"OfClas";
             }
@@ -208,7 +208,7 @@ public class InitNumManager : MonoBehaviour
         }
         else
         {
-            if (diffculty == GlobalValue.GameDiffculty.Simple)
+            if (diffculty == GlobalValue.GameDiffculty.easy)
             {
                 return "Easy" + middlename + "OfAdv";
             }
@@ -361,7 +361,7 @@ public class InitNumManager : MonoBehaviour
                 #endregion
 
                 #region 每一局
-                if (GlobalValue.gameDiffculty == GlobalValue.GameDiffculty.Simple)
+                if (GlobalValue.gameDiffculty == GlobalValue.GameDiffculty.easy)
                 {
                     currentSavedPathName = "EasyDataOfClas.json";
                     currentGameType = "isStartGameA";
@@ -520,7 +520,7 @@ public class InitNumManager : MonoBehaviour
                 }
 
                 #region 每一局
-                if (GlobalValue.gameDiffculty == GlobalValue.GameDiffculty.Simple)
+                if (GlobalValue.gameDiffculty == GlobalValue.GameDiffculty.easy)
                 {
                     currentSavedPathName = "EasyDataOfAdv.json";
                     currentGameType = "isStartGameD";
@@ -775,7 +775,7 @@ public class InitNumManager : MonoBehaviour
 
         int index = UnityEngine.Random.Range(0, 50);
 
-        if (GlobalValue.gameDiffculty == GlobalValue.GameDiffculty.Simple)
+        if (GlobalValue.gameDiffculty == GlobalValue.GameDiffculty.easy)
         {
             if (PlayerPrefs.GetInt(modeName + index) == 0)
             {
@@ -824,7 +824,7 @@ public class InitNumManager : MonoBehaviour
         }
 
 
-        if (GlobalValue.gameDiffculty == GlobalValue.GameDiffculty.Simple)
+        if (GlobalValue.gameDiffculty == GlobalValue.GameDiffculty.easy)
         {
             if (PlayerPrefs.GetInt(modeName + index) == 0)
             {

@@ -86,7 +86,7 @@ public class LevelManager : MonoBehaviour {
 		// Writing 0 under this key marks that no game in progress is saved.
 		PlayerPrefs.SetInt (InitNumManager.Instance.currentGameType, 0);//游戏结束，清空存档的上一把游戏的进度
 		print (InitNumManager.Instance.currentGameType + " is :" + PlayerPrefs.GetInt (InitNumManager.Instance.currentGameType));
-		if (GlobalValue.gameMode == GlobalValue.GameMode.classicMode) {
+		if (GlobalValue.gameMode == GlobalValue.GameMode.classic) {
 			Destroy(GameObject.Find ("ClassicMode"));
 		} else {
 			Destroy(GameObject.Find ("AdvanceMode"));

@@ -1,0 +1,98 @@
+// Stand-in for the DOTween animation plug-in: the shortcut tweens src starts, run linearly on the engine's frame loop.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace DG.Tweening
+{
+	public class Tweener
+	{
+		static readonly List<Tweener> running = new List<Tweener>();
+
+		readonly UnityEngine.Object target;
+		readonly float duration;
+		readonly Action<float> apply;
+		float elapsed;
+
+		internal Tweener(UnityEngine.Object target, float duration, Action<float> apply)
+		{
+			this.target = target;
+			this.duration = duration;
+			this.apply = apply;
+			running.Add(this);
+			EngineLoop.Tick -= Step;
+			EngineLoop.Tick += Step;
+		}
+
+		static void Step()
+		{
+			foreach (Tweener tween in running.ToArray())
+			{
+				if (tween.target == null)
+				{
+					running.Remove(tween);
+					continue;
+				}
+				tween.elapsed += Time.deltaTime;
+				float p = tween.duration > 0f ? Math.Min(1f, tween.elapsed / tween.duration) : 1f;
+				tween.apply(p);
+				if (p >= 1f)
+				{
+					running.Remove(tween);
+				}
+			}
+		}
+
+		internal static float Lerp(float from, float to, float p)
+		{
+			return from + (to - from) * p;
+		}
+
+		internal static Color Lerp(Color from, Color to, float p)
+		{
+			return new Color(Lerp(from.r, to.r, p), Lerp(from.g, to.g, p), Lerp(from.b, to.b, p), Lerp(from.a, to.a, p));
+		}
+	}
+
+	public static class ShortcutExtensions
+	{
+		public static Tweener DOColor(this SpriteRenderer target, Color endValue, float duration)
+		{
+			Color from = target.color;
+			return new Tweener(target, duration, p => target.color = Tweener.Lerp(from, endValue, p));
+		}
+
+		public static Tweener DOColor(this Graphic target, Color endValue, float duration)
+		{
+			Color from = target.color;
+			return new Tweener(target, duration, p => target.color = Tweener.Lerp(from, endValue, p));
+		}
+
+		public static Tweener DOScale(this Transform target, float endValue, float duration)
+		{
+			Vector3 from = target.localScale;
+			return new Tweener(target, duration, p => target.localScale = new Vector3(Tweener.Lerp(from.x, endValue, p), Tweener.Lerp(from.y, endValue, p), Tweener.Lerp(from.z, endValue, p)));
+		}
+
+		public static Tweener DOScaleX(this Transform target, float endValue, float duration)
+		{
+			float from = target.localScale.x;
+			return new Tweener(target, duration, p =>
+			{
+				Vector3 scale = target.localScale;
+				target.localScale = new Vector3(Tweener.Lerp(from, endValue, p), scale.y, scale.z);
+			});
+		}
+
+		public static Tweener DOMoveY(this Transform target, float endValue, float duration)
+		{
+			float from = target.position.y;
+			return new Tweener(target, duration, p =>
+			{
+				Vector3 position = target.position;
+				target.position = new Vector3(position.x, Tweener.Lerp(from, endValue, p), position.z);
+			});
+		}
+	}
+}
