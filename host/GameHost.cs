@@ -328,7 +328,7 @@ public static class GameHost
     {
         GameObject grid = EngineLoop.CreatePrefab("Grid");
         grid.AddComponent<SpriteRenderer>();
-        PrefabChild("Num", grid).AddComponent<TextMesh>();
+        PrefabChild("Num", grid).AddComponent<TextMesh>().text = " ";
         GameObject borders = PrefabChild("Border", grid);
         foreach (string side in new[] { "Left", "Right", "Up", "Down" })
         {

@@ -1467,8 +1467,11 @@ public class ButtonManager : MonoBehaviour
 						}
 					}
 				}
-				// The step is recorded even when the cell was already empty.
-				GameController.instance.StepDictionary[id].Add(GameController.instance.chessdata.saveShowGridNumList.Count);
+				// The step is recorded only when something was removed, as only then is a snapshot added.
+				if (isClickDeleteBtn)
+				{
+					GameController.instance.StepDictionary[id].Add(GameController.instance.chessdata.saveShowGridNumList.Count);
+				}
 			}
 			else
 			{

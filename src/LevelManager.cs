@@ -103,8 +103,8 @@ public class LevelManager : MonoBehaviour {
 		PlayerPrefs.SetInt (InitNumManager.GetDiffcultyName (gamemode, diffculty) + "Count", count);
 		print ("count is : " + PlayerPrefs.GetInt (InitNumManager.GetDiffcultyName (gamemode, diffculty) + "Count"));//测试是否加1正常
 		//最短时间改变
-		float bestTime = PlayerPrefs.GetFloat (InitNumManager.GetDiffcultyName (gamemode, diffculty) + "BestTime");
-		// With no stored best, bestTime reads 0, and a positive time is never below it.
+		// With no stored best, bestTime reads as the 1000000000 that StaticManager also writes on reset.
+		float bestTime = PlayerPrefs.GetFloat (InitNumManager.GetDiffcultyName (gamemode, diffculty) + "BestTime", 1000000000);
 		if (TimeController.instance._second < bestTime) {
 			PlayerPrefs.SetFloat (InitNumManager.GetDiffcultyName (gamemode, diffculty) + "BestTime", TimeController.instance._second);
 		}

@@ -1,4 +1,4 @@
-// Stand-in for the DOTween animation plug-in: the shortcut tweens src starts, run linearly on the engine's frame loop.
+// Stand-in for the DOTween animation plug-in: the shortcut tweens src starts, run linearly on the engine's frame loop from the value they find when they start.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -12,14 +12,15 @@ namespace DG.Tweening
 
 		readonly UnityEngine.Object target;
 		readonly float duration;
-		readonly Action<float> apply;
+		readonly Func<Action<float>> start;
+		Action<float> apply;
 		float elapsed;
 
-		internal Tweener(UnityEngine.Object target, float duration, Action<float> apply)
+		internal Tweener(UnityEngine.Object target, float duration, Func<Action<float>> start)
 		{
 			this.target = target;
 			this.duration = duration;
-			this.apply = apply;
+			this.start = start;
 			running.Add(this);
 			EngineLoop.Tick -= Step;
 			EngineLoop.Tick += Step;
@@ -33,6 +34,10 @@ namespace DG.Tweening
 				{
 					running.Remove(tween);
 					continue;
+				}
+				if (tween.apply == null)
+				{
+					tween.apply = tween.start();
 				}
 				tween.elapsed += Time.deltaTime;
 				float p = tween.duration > 0f ? Math.Min(1f, tween.elapsed / tween.duration) : 1f;
@@ -59,39 +64,46 @@ namespace DG.Tweening
 	{
 		public static Tweener DOColor(this SpriteRenderer target, Color endValue, float duration)
 		{
-			Color from = target.color;
-			return new Tweener(target, duration, p => target.color = Tweener.Lerp(from, endValue, p));
+			return new Tweener(target, duration, () =>
+			{
+				Color from = target.color;
+				return p => target.color = Tweener.Lerp(from, endValue, p);
+			});
 		}
 
 		public static Tweener DOColor(this Graphic target, Color endValue, float duration)
 		{
-			Color from = target.color;
-			return new Tweener(target, duration, p => target.color = Tweener.Lerp(from, endValue, p));
+			return new Tweener(target, duration, () =>
+			{
+				Color from = target.color;
+				return p => target.color = Tweener.Lerp(from, endValue, p);
+			});
 		}
 
 		public static Tweener DOScale(this Transform target, float endValue, float duration)
 		{
-			Vector3 from = target.localScale;
-			return new Tweener(target, duration, p => target.localScale = new Vector3(Tweener.Lerp(from.x, endValue, p), Tweener.Lerp(from.y, endValue, p), Tweener.Lerp(from.z, endValue, p)));
+			return new Tweener(target, duration, () =>
+			{
+				Vector3 from = target.localScale;
+				return p => target.localScale = new Vector3(Tweener.Lerp(from.x, endValue, p), Tweener.Lerp(from.y, endValue, p), Tweener.Lerp(from.z, endValue, p));
+			});
 		}
 
 		public static Tweener DOScaleX(this Transform target, float endValue, float duration)
 		{
-			float from = target.localScale.x;
-			return new Tweener(target, duration, p =>
+			return new Tweener(target, duration, () =>
 			{
-				Vector3 scale = target.localScale;
-				target.localScale = new Vector3(Tweener.Lerp(from, endValue, p), scale.y, scale.z);
+				float from = target.localScale.x;
+				return p => target.localScale = new Vector3(Tweener.Lerp(from, endValue, p), target.localScale.y, target.localScale.z);
 			});
 		}
 
 		public static Tweener DOMoveY(this Transform target, float endValue, float duration)
 		{
-			float from = target.position.y;
-			return new Tweener(target, duration, p =>
+			return new Tweener(target, duration, () =>
 			{
-				Vector3 position = target.position;
-				target.position = new Vector3(position.x, Tweener.Lerp(from, endValue, p), position.z);
+				float from = target.position.y;
+				return p => target.position = new Vector3(target.position.x, Tweener.Lerp(from, endValue, p), target.position.z);
 			});
 		}
 	}
