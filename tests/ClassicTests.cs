@@ -126,8 +126,8 @@ public class ClassicTests
         g.Do("click ButtonManager Click1Button", "click ButtonManager Click9Button", "click ButtonManager Click5Button", "click ButtonManager Click5Button");
         Assert.Contains(" " + id + "=19\n", g.Show());
         Transform marks = Cell(id).transform.GetChild(3);
-        Assert.Equal(new Vector3(-0.4f, 0.4f, 0), marks.GetChild(0).localPosition);
-        Assert.Equal(new Vector3(0.4f, -0.4f, 0), marks.GetChild(1).localPosition);
+        Assert.True(new Vector3(-0.4f, 0.4f, 0) == marks.GetChild(0).localPosition);
+        Assert.True(new Vector3(0.4f, -0.4f, 0) == marks.GetChild(1).localPosition);
 
         g.Do("click ButtonManager ClickTryButton", "click ButtonManager Click3Button");
         Assert.Equal("Off", Game.Text("TryBtnLabel"));
