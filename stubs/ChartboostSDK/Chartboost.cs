@@ -44,6 +44,18 @@ namespace ChartboostSDK
 		static readonly HashSet<CBLocation> rewardedVideos = new HashSet<CBLocation>();
 		static readonly HashSet<CBLocation> interstitials = new HashSet<CBLocation>();
 
+		void Awake()
+		{
+			didCacheRewardedVideo = null;
+			didFailToLoadRewardedVideo = null;
+			didCompleteRewardedVideo = null;
+			didDismissRewardedVideo = null;
+			didCloseRewardedVideo = null;
+			didClickRewardedVideo = null;
+			rewardedVideos.Clear();
+			interstitials.Clear();
+		}
+
 		public static bool hasRewardedVideo(CBLocation location)
 		{
 			return rewardedVideos.Contains(location);
