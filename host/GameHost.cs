@@ -18,9 +18,12 @@ public static class GameHost
 
     static readonly Dictionary<string, GameObject> named = new Dictionary<string, GameObject>();
 
+    static readonly Type[] services = { typeof(ChartboostSDK.Chartboost), typeof(GooglePlayGames.PlayGamesPlatform), typeof(Social), typeof(UnityEngine.Purchasing.UnityPurchasing), typeof(GPShare) };
+
     public static void Boot(string dataDir, int seed)
     {
-        ResetStatics(typeof(GameController).Assembly);
+        ResetStatics(typeof(GameController).Assembly.GetTypes(), BindingFlags.Public | BindingFlags.NonPublic);
+        ResetStatics(services, BindingFlags.NonPublic);
         EngineLoop.Reset(dataDir);
         UnityEngine.Random.InitState(seed);
         SceneManager.Register(SceneName, BuildScene);
@@ -30,20 +33,29 @@ public static class GameHost
         EngineLoop.Frame();
     }
 
+    static readonly Dictionary<FieldInfo, object> initialValues = new Dictionary<FieldInfo, object>();
+
     /// <summary>
-    /// A new start of the app: the game's statics get their initial values again.
+    /// A new start of the app: the statics of the game and of the plug-ins it talks to get the
+    /// values they had at the first start again (a fresh collection where that was one). The
+    /// plug-ins' public switches are the tests' own and stay.
     /// </summary>
-    static void ResetStatics(Assembly assembly)
+    static void ResetStatics(Type[] types, BindingFlags visibility)
     {
-        foreach (Type type in assembly.GetTypes())
+        foreach (Type type in types)
         {
             if (type.IsGenericTypeDefinition) continue;
-            foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+            foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.DeclaredOnly | visibility))
             {
                 if (field.IsLiteral || field.IsInitOnly) continue;
-                field.SetValue(null, field.FieldType.IsValueType ? Activator.CreateInstance(field.FieldType) : null);
+                object value;
+                if (!initialValues.TryGetValue(field, out value))
+                {
+                    initialValues[field] = field.GetValue(null);
+                    continue;
+                }
+                field.SetValue(null, value is System.Collections.IEnumerable && !(value is string) ? Activator.CreateInstance(value.GetType()) : value);
             }
-            if (type.TypeInitializer != null) type.TypeInitializer.Invoke(null, null);
         }
     }
 

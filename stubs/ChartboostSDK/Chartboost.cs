@@ -41,20 +41,8 @@ namespace ChartboostSDK
 
 		const int rewardAmount = 1;
 
-		static readonly HashSet<CBLocation> rewardedVideos = new HashSet<CBLocation>();
-		static readonly HashSet<CBLocation> interstitials = new HashSet<CBLocation>();
-
-		void Awake()
-		{
-			didCacheRewardedVideo = null;
-			didFailToLoadRewardedVideo = null;
-			didCompleteRewardedVideo = null;
-			didDismissRewardedVideo = null;
-			didCloseRewardedVideo = null;
-			didClickRewardedVideo = null;
-			rewardedVideos.Clear();
-			interstitials.Clear();
-		}
+		static HashSet<CBLocation> rewardedVideos = new HashSet<CBLocation>();
+		static HashSet<CBLocation> interstitials = new HashSet<CBLocation>();
 
 		public static bool hasRewardedVideo(CBLocation location)
 		{
