@@ -209,7 +209,7 @@ public class ButtonManager : MonoBehaviour
 		// The time scale is restored first, so the new board starts with time running.
 		Time.timeScale = 1;
 		PlayerPrefs.SetInt(InitNumManager.Instance.currentGameType, 0);
-		tryTextButton.GetComponentInChildren<Text>().text = "Off";
+		tryTextButton.GetComponentInChildren<Text>(true).text = "Off";
 		isClickTryButton = false;
 		GlobalValue.isReStart = true;
 		if (GlobalValue.gameMode == GlobalValue.GameMode.classic)
@@ -273,7 +273,7 @@ public class ButtonManager : MonoBehaviour
 	{
 		SoundManager.Instance.buttonSource.Play();
 		PlayerPrefs.SetInt(InitNumManager.Instance.currentGameType, 0);
-		tryTextButton.GetComponentInChildren<Text>().text = "Off";
+		tryTextButton.GetComponentInChildren<Text>(true).text = "Off";
 		isClickTryButton = false;
 		gameOverUI.SetActive(false);
 		gameUI.SetActive(true);

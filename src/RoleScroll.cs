@@ -98,11 +98,11 @@ public class RoleScroll : MonoBehaviour, IPointerDownHandler, IPointerUpHandler,
 				Vector3 lastRolePos = roles[0].transform.localPosition;
 
 				// After a full cycle, x is rebased to the first page's position and the target is
-				// reset, keeping fixed-point values small.
+				// shifted with it, keeping fixed-point values small.
 				if (rolePos >= (roles.Length-1) * move.x_step&&lastRolePos.x <= 0)
 				{
+					move.x_aim += (int)(lastRolePos.x*65536) - move.x;
 					move.x = (int)(lastRolePos.x*65536);
-					move.x_aim = 0;
 				}
 
 			}
@@ -141,8 +141,8 @@ public class RoleScroll : MonoBehaviour, IPointerDownHandler, IPointerUpHandler,
 						Vector3 lastRolePos = roles[0].transform.localPosition;
 					    if (rolePos < -(roles.Length-1) * move.x_step&&lastRolePos.x >= 0)
 						{
+							move.x_aim += (int)(lastRolePos.x*65536) - move.x;
 							move.x = (int)(lastRolePos.x*65536);
-							move.x_aim = 0;
 						}
 				}
 			}
