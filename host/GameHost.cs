@@ -22,6 +22,7 @@ public static class GameHost
     {
         ResetStatics(typeof(GameController).Assembly);
         EngineLoop.Reset(dataDir);
+        ConfigDownload.icoUrl = new Uri(AppContext.BaseDirectory + "MoreGameServer/").AbsoluteUri;
         UnityEngine.Random.InitState(seed);
         SceneManager.Register(SceneName, BuildScene);
         EngineLoop.BeginScene();
@@ -622,5 +623,6 @@ public static class GameHost
         Behaviour<SocialShare>("SocialShare");
         Behaviour<Rate>("Rate");
         Behaviour<MoreGame>("MoreGame");
+        Behaviour<ConfigDownload>("ConfigDownload");
     }
 }

@@ -7,10 +7,12 @@ using UnityEngine;
 public class ConfigDownload : MonoBehaviour
 {
     const string configFileName = "moregame.json";
-    const string icoUrl = "http://203.0.113.10:8080/utilpro/more/";
+    public static string icoUrl = "http://203.0.113.10:8080/utilpro/more/";
     public static bool isDone = false;
     void Awake()
     {
+        MoreGameConfigCheck(null);
+        new GameObject().AddComponent<MoreGameConfigDownload>().StartDownload(icoUrl + configFileName, configFileName, MoreGameConfigCheck);
     }
 
     public static void MoreGameConfigCheck(object param)
@@ -60,10 +62,8 @@ public class ConfigDownload : MonoBehaviour
             {
                 Debug.LogFormat("{0} exist local", list[i].imgcn);
                 
-                string dataPath = Application.dataPath;
-                // This reads from the app's StreamingAssets folder, while IsFileExists checks
-                // persistentDataPath, so the two paths can differ.
-                string localPath = dataPath + "/StreamingAssets/" + list[i].imgcn;
+                string dataPath = Application.persistentDataPath;
+                string localPath = "file://" + dataPath + "/" + list[i].imgcn;
 
                 MoreGameImageLoader loader = imgObj.AddComponent<MoreGameImageLoader>();
                 loader.StartDownload(localPath, AddMoreGameCell, cellInfo);

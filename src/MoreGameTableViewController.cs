@@ -22,6 +22,8 @@ public class MoreGameTableViewController : MonoBehaviour
 
 	void Start()
 	{
+		m_tableView.dataSource = this;
+		m_tableView.ReloadData();
 	}
 
 	public void ShowMoreGame()

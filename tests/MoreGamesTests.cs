@@ -1,0 +1,137 @@
+using System;
+using System.Globalization;
+using System.IO;
+using System.Text.RegularExpressions;
+using GooglePlayGames;
+using Tacticsoft;
+using UnityEngine;
+using UnityEngine.SocialPlatforms;
+using Xunit;
+
+public sealed class MoreGamesTests : IDisposable
+{
+	const string Store = "https://play.google.com/store/apps/details?id=com.zenbetix.logicsudoku";
+	readonly CultureInfo culture = CultureInfo.CurrentCulture;
+
+	public MoreGamesTests() { CultureInfo.CurrentCulture = new CultureInfo("en-US"); }
+
+	public void Dispose() { CultureInfo.CurrentCulture = culture; }
+
+	static int Count(string log, string text) { return Regex.Matches(log, Regex.Escape(text)).Count; }
+
+	static string OpenList(Game g)
+	{
+		g.Do("wait 0.1");
+		GameHost.Find("MoreGameUI").SetActive(true);
+		g.Do("wait 0.1");
+		return g.Show();
+	}
+
+	static MoreGameCell Row(int row) { return (MoreGameCell)Game.Get<TableView>("TableView").GetCellAtRow(row); }
+
+	[Fact]
+	public void LinksOpenTheirUrls()
+	{
+		using var g = new Game();
+		OpenList(g);
+		g.Do("click MoreGame MoreGameLink", "click MoreGameUI ShowMoreGame", "click Rate RateStar");
+		foreach (string url in new[] { "http://zenbetix.com", "http://www.zenbetix.com/", Store })
+			Assert.Contains("OpenURL: " + url + "\n", g.Log);
+	}
+
+	[Fact]
+	public void ListShowsTheDownloadedEntries()
+	{
+		using var g = new Game();
+		string shown = OpenList(g);
+		Assert.Contains("Number: 1\nTitle: Blocks\nSubTitle: Clear blocks\nEnterLabel: Enter\nNumber: 2\nTitle: Words\nSubTitle: Spell words\n", shown);
+		Assert.Contains("blocks.png not exist local", g.Log);
+		foreach (string file in new[] { "moregame.json", "blocks.png", "words.png" })
+			Assert.Equal(File.ReadAllBytes(Path.Combine(AppContext.BaseDirectory, "MoreGameServer", file)), File.ReadAllBytes(Path.Combine(g.Data, file)));
+		Assert.Equal(2, Row(1).iconImage.sprite.rect.width);
+		Row(1).enterButton.onClick.Invoke();
+		Assert.Contains("--on clicked com.example.words\n", g.Log);
+		g.Do("click MoreGameUI CloseMoreGame");
+		Assert.False(GameHost.Find("MoreGameUI").activeSelf);
+	}
+
+	[Fact]
+	public void SecondStartBuildsTheListOnceFromCachedIcons()
+	{
+		using var g = new Game();
+		g.Do("wait 0.1");
+		CultureInfo.CurrentCulture = new CultureInfo("zh-CN");
+		g.Restart();
+		string shown = OpenList(g);
+		Assert.Contains("words.png exist local", g.Log);
+		Assert.DoesNotContain("not exist local", g.Log);
+		Assert.Contains("Number: 2\nTitle: 单词\nSubTitle: 拼出单词\nEnterLabel: 进入\n", shown);
+		Assert.DoesNotContain("Number: 3", shown);
+		Assert.Equal(2, Row(1).iconImage.sprite.rect.width);
+	}
+
+	[Fact]
+	public void CachedConfigBuildsTheListBeforeTheDownload()
+	{
+		string data = Path.Combine(Path.GetTempPath(), "sudoku-test-" + Guid.NewGuid().ToString("N"));
+		Directory.CreateDirectory(data);
+		File.WriteAllText(Path.Combine(data, "moregame.json"), "[{\"appid\":\"x\",\"titleen\":\"Cached\",\"imgcn\":\"words.png\"}]");
+		using var g = new Game(1, data);
+		string shown = OpenList(g);
+		Assert.Contains("Number: 1\nTitle: Cached\n", shown);
+		Assert.DoesNotContain("Number: 2", shown);
+		Assert.Contains("Blocks", File.ReadAllText(Path.Combine(data, "moregame.json")));
+	}
+
+	[Fact]
+	public void ShareHandsTextAndLinkToThePlugin()
+	{
+		using var g = new Game();
+		g.Do("click SocialShare Share");
+		Assert.Contains("GPShare: share \"My Share\": “Logic Sudoku”——Sudoku and KenKen Puzzle Game. " + Store + "\n", g.Log);
+	}
+
+	[Fact]
+	public void LeaderboardSignsInOncePerRunAndOpensBoards()
+	{
+		typeof(PlayGamesPlatform).GetProperty("Instance").SetValue(null, null);
+		using var g = new Game();
+		g.Do("click CommonUI LoadNextScene Main", "wait 0.1");
+		Assert.Equal(1, Count(g.Log, "--AuthenticateToGameCenter"));
+		Assert.Equal(1, Count(g.Log, "Google Play Games: local user signed in"));
+		Social.Active = new Local();
+		Leaderboard board = Game.Get<Leaderboard>("Leaderboard");
+		board.ReportScore(50, Leaderboard.ENDLESS_BEST_SCORE);
+		g.Do("click Leaderboard ShowLeaderboard", "click Leaderboard ShowAchievement");
+		board.ReportScore(60, Leaderboard.ENDLESS_BEST_SCORE);
+		Assert.DoesNotContain("score 50", g.Log);
+		Assert.Contains("Local: local user signed in\nLogin Sucess\nLocal: leaderboard UI shown\n", g.Log);
+		Assert.Contains("Local: achievements UI shown\n", g.Log);
+		Assert.Contains("Local: score 60 reported", g.Log);
+		g.Do("click CommonUI OnShowLeaderboard");
+		Assert.Contains("Google Play Games: local user signed in\nLogin Sucess\nGoogle Play Games: leaderboard UI shown\n", g.Log);
+	}
+
+	[Fact]
+	public void StatTrackerStartsOncePerRun()
+	{
+		using var g = new Game();
+		g.Do("click CommonUI LoadNextScene Main", "wait 0.1");
+		Assert.Equal(1, Count(g.Log, "--call java test sum 2,stat result 0"));
+		g.Restart();
+		Assert.Contains("--call java test sum 2,stat result 0", g.Log);
+	}
+
+	[Fact]
+	public void LoadNextSceneShowsLoadingAndRebuildsTheScene()
+	{
+		using var g = new Game();
+		GameObject loading = GameHost.Find("SceneLoading");
+		g.Do("click CommonUI LoadNextScene Main");
+		Assert.True(loading.activeSelf);
+		g.Do("wait 0.1");
+		Assert.True(loading == null);
+		Assert.False(GameHost.Find("SceneLoading").activeSelf);
+		Assert.NotNull(GameObject.Find("StartUI"));
+	}
+}
