@@ -25,6 +25,7 @@ public static class GameHost
         ResetStatics(typeof(GameController).Assembly.GetTypes(), BindingFlags.Public | BindingFlags.NonPublic);
         ResetStatics(services, BindingFlags.NonPublic);
         EngineLoop.Reset(dataDir);
+        ConfigDownload.icoUrl = new Uri(AppContext.BaseDirectory + "MoreGameServer/").AbsoluteUri;
         UnityEngine.Random.InitState(seed);
         SceneManager.Register(SceneName, BuildScene);
         EngineLoop.BeginScene();
@@ -634,5 +635,6 @@ public static class GameHost
         Behaviour<SocialShare>("SocialShare");
         Behaviour<Rate>("Rate");
         Behaviour<MoreGame>("MoreGame");
+        Behaviour<ConfigDownload>("ConfigDownload");
     }
 }
