@@ -60,11 +60,24 @@ public static class GameHost
         }
     }
 
+    /// <summary>
+    /// A scene object by name, inactive ones too; "Parent/Child" names a child.
+    /// </summary>
     public static GameObject Find(string name)
     {
+        string[] path = name.Split('/');
         GameObject go;
-        if (named.TryGetValue(name, out go) && go != null) return go;
-        return GameObject.Find(name);
+        if (!named.TryGetValue(path[0], out go) || go == null) go = GameObject.Find(path[0]);
+        for (int i = 1; i < path.Length && go != null; i++)
+        {
+            Transform parent = go.transform;
+            go = null;
+            for (int k = 0; k < parent.childCount; k++)
+            {
+                if (parent.GetChild(k).name == path[i]) go = parent.GetChild(k).gameObject;
+            }
+        }
+        return go;
     }
 
     public static T Get<T>(string name) where T : Component
@@ -83,7 +96,7 @@ public static class GameHost
             switch (parts[0])
             {
                 case "tap": return Tap(int.Parse(parts[1]));
-                case "click": return Click(parts[1], parts[2], parts.Length > 3 ? string.Join(" ", parts, 3, parts.Length - 3) : null);
+                case "click": return Click(parts[1], parts.Length > 2 ? parts[2] : null, parts.Length > 3 ? string.Join(" ", parts, 3, parts.Length - 3) : null);
                 case "drag": return Drag(parts[1], float.Parse(parts[2], CultureInfo.InvariantCulture));
                 case "wait": Wait(float.Parse(parts[1], CultureInfo.InvariantCulture)); return "";
                 case "show": return Show();
@@ -134,7 +147,9 @@ public static class GameHost
         EngineLoop.SetTouches(MakeTouch(position, TouchPhase.Ended));
         EngineLoop.Frame(() =>
         {
-            if (argument == null) target.SendMessage(method);
+            if (method == null) target.GetComponent<Button>().onClick.Invoke();
+            else if (method == "SetActive") target.SetActive(argument == "true");
+            else if (argument == null) target.SendMessage(method);
             else target.SendMessage(method, argument);
         });
         EngineLoop.SetTouches();
