@@ -2,7 +2,6 @@ using System;
 using System.Globalization;
 using System.IO;
 using System.Text.RegularExpressions;
-using GooglePlayGames;
 using Tacticsoft;
 using UnityEngine;
 using UnityEngine.SocialPlatforms;
@@ -22,8 +21,7 @@ public sealed class MoreGamesTests : IDisposable
 	static string OpenList(Game g)
 	{
 		g.Do("wait 0.1");
-		GameHost.Find("MoreGameUI").SetActive(true);
-		g.Do("wait 0.1");
+		g.Do("click MoreGameUI SetActive true", "wait 0.1");
 		return g.Show();
 	}
 
@@ -49,7 +47,7 @@ public sealed class MoreGamesTests : IDisposable
 		foreach (string file in new[] { "moregame.json", "blocks.png", "words.png" })
 			Assert.Equal(File.ReadAllBytes(Path.Combine(AppContext.BaseDirectory, "MoreGameServer", file)), File.ReadAllBytes(Path.Combine(g.Data, file)));
 		Assert.Equal(2, Row(1).iconImage.sprite.rect.width);
-		Row(1).enterButton.onClick.Invoke();
+		g.Do("click " + Row(1).name + "/Enter");
 		Assert.Contains("--on clicked com.example.words\n", g.Log);
 		g.Do("click MoreGameUI CloseMoreGame");
 		Assert.False(GameHost.Find("MoreGameUI").activeSelf);
@@ -94,7 +92,6 @@ public sealed class MoreGamesTests : IDisposable
 	[Fact]
 	public void LeaderboardSignsInOncePerRunAndOpensBoards()
 	{
-		typeof(PlayGamesPlatform).GetProperty("Instance").SetValue(null, null);
 		using var g = new Game();
 		g.Do("click CommonUI LoadNextScene Main", "wait 0.1");
 		Assert.Equal(1, Count(g.Log, "--AuthenticateToGameCenter"));
