@@ -936,10 +936,10 @@ public class GameController : MonoBehaviour
 
                                 }
                             }
-                            // Integer division. For example, 7 and 2 give 3, so a target of 3
-                            // would be accepted here. anothernum comes from filled cells, and
+                            // A quotient that is not whole counts as 0, which no target equals:
+                            // 7 and 2 do not make 3. anothernum comes from filled cells, and
                             // filled cells are never -1.
-                            tempResultNum = onenum / anothernum;
+                            tempResultNum = onenum % anothernum == 0 ? onenum / anothernum : 0;
 
                             if (tempResultNum != InitNumManager.Instance.resultGroupDictionary[groupid])
                             {

@@ -101,7 +101,7 @@ public class AdvancedTests
     [Fact]
     public void CageTurnsRedWhenItsFilledCellsBreakTheClue()
     {
-        using var g = new Game(seed: 3);
+        using var g = new Game(seed: 6);
         g.Start("Advance", "Hard");
         foreach (string op in new[] { "+", "-", "ｘ", "÷" })
         {
@@ -110,18 +110,30 @@ public class AdvancedTests
             Assert.All(cage, id => Assert.False(Red(id)));
             int first = cage[0];
             int wrong = Enumerable.Range(1, 9).First(v => v != Answers[first] && cage.All(i => i == first || Answers[i] != v)
-                && Cage(op, cage.Select(i => i == first ? v : Answers[i]).ToList()) != InitNumManager.Instance.resultGroupDictionary[GameController.instance.GetGroupId(first, InitNumManager.Instance.squareDictionary)]);
+                && Cage(op, cage.Select(i => i == first ? v : Answers[i]).ToList()) != Target(first));
             Enter(g, first, wrong);
             Assert.All(cage, id => Assert.True(Red(id), op));
-            foreach (int id in cage) Enter(g, id, Answers[id]);
+            foreach (int id in cage) g.Do("tap " + id, "click ButtonManager ClickDeleteButton");
         }
 
-        List<int> sum = Cages("+").First(c => c.Count > 2);
-        int target = InitNumManager.Instance.resultGroupDictionary[GameController.instance.GetGroupId(sum[0], InitNumManager.Instance.squareDictionary)];
-        foreach (int id in sum) g.Do("tap " + id, "click ButtonManager ClickDeleteButton");
+        List<int> division = Cages("÷").First(c => c.Min(i => Answers[i]) > 1 && c.Max(i => Answers[i]) < 9);
+        int small = division.OrderBy(i => Answers[i]).First(), big = division.OrderBy(i => Answers[i]).Last();
+        int notWhole = Answers[big] + 1;
+        Enter(g, small, Answers[small]);
+        Enter(g, big, notWhole);
+        Assert.True(Red(big) && Red(small));
+
+        foreach (int id in division) g.Do("tap " + id, "click ButtonManager ClickDeleteButton");
+        List<int> sum = Cages("+").First(c => c.Count > 2 && Target(c[0]) > 9 && Target(c[0]) < 17);
         Enter(g, sum[0], 9);
+        Assert.False(Red(sum[0]));
         Enter(g, sum[1], 8);
-        Assert.Equal(9 + 8 > target, Red(sum[0]));
+        Assert.True(Red(sum[0]) && Red(sum[1]));
+    }
+
+    static int Target(int id)
+    {
+        return InitNumManager.Instance.resultGroupDictionary[GameController.instance.GetGroupId(id, InitNumManager.Instance.squareDictionary)];
     }
 
     static int Cage(string op, List<int> values)
