@@ -431,8 +431,8 @@ public static class GameHost
 
         // start screen
         GameObject startUI = Node("StartUI", canvas);
-        Label("Title", startUI, "Logic Sudoku", "English");
-        Label("TitleCn", startUI, "逻辑数独", "Chinese");
+        Label("Title", startUI, "Sudoku", "English");
+        Label("TitleCn", startUI, "数独", "Chinese");
         Node("ClassicBtn", startUI).AddComponent<Image>().tag = "taggedPic";
         Node("AdvanceBtn", startUI).AddComponent<Image>().tag = "taggedPic";
         Text modeText = Label("ModeText", startUI, "");

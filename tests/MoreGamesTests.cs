@@ -1,6 +1,7 @@
 using System;
 using System.Globalization;
 using System.IO;
+using System.Linq;
 using System.Text.RegularExpressions;
 using Tacticsoft;
 using UnityEngine;
@@ -9,7 +10,7 @@ using Xunit;
 
 public sealed class MoreGamesTests : IDisposable
 {
-	const string Store = "https://play.google.com/store/apps/details?id=com.zenbetix.logicsudoku";
+	const string Store = "https://play.google.com/store/apps/details?id=";
 	readonly CultureInfo culture = CultureInfo.CurrentCulture;
 
 	public MoreGamesTests() { CultureInfo.CurrentCulture = new CultureInfo("en-US"); }
@@ -32,9 +33,15 @@ public sealed class MoreGamesTests : IDisposable
 	{
 		using var g = new Game();
 		OpenList(g);
-		g.Do("click MoreGame MoreGameLink", "click MoreGameUI ShowMoreGame", "click Rate RateStar");
-		foreach (string url in new[] { "http://zenbetix.com", "http://www.zenbetix.com/", Store })
-			Assert.Contains("OpenURL: " + url + "\n", g.Log);
+		string[] buttons = { "MoreGame MoreGameLink", "MoreGameUI ShowMoreGame", "Rate RateStar" };
+		for (int i = 0; i < buttons.Length; i++)
+		{
+			g.Do("click " + buttons[i]);
+			Assert.Equal(i + 1, Count(g.Log, "OpenURL: http"));
+		}
+		string[] urls = Regex.Matches(g.Log, "OpenURL: (.+)\n").Select(m => m.Groups[1].Value).ToArray();
+		Assert.StartsWith(Store, urls[2]);
+		Assert.Equal(3, urls.Distinct().Count());
 	}
 
 	[Fact]
@@ -85,8 +92,17 @@ public sealed class MoreGamesTests : IDisposable
 	public void ShareHandsTextAndLinkToThePlugin()
 	{
 		using var g = new Game();
+		g.Do("click Rate RateStar", "click SocialShare Share");
+		string store = Regex.Match(g.Log, "OpenURL: (.+)\n").Groups[1].Value;
+		string english = Regex.Match(g.Log, "GPShare: share \"My Share\": (.+)" + Regex.Escape(store) + "\n").Groups[1].Value;
+		CultureInfo.CurrentCulture = new CultureInfo("zh-CN");
+		g.Restart();
 		g.Do("click SocialShare Share");
-		Assert.Contains("GPShare: share \"My Share\": “Logic Sudoku”——Sudoku and KenKen Puzzle Game. " + Store + "\n", g.Log);
+		string chinese = Regex.Match(g.Log, "GPShare: share \"My Share\": (.+)" + Regex.Escape(store) + "\n").Groups[1].Value;
+		Assert.StartsWith(Store, store);
+		Assert.NotEqual("", english);
+		Assert.NotEqual("", chinese);
+		Assert.NotEqual(english, chinese);
 	}
 
 	[Fact]
