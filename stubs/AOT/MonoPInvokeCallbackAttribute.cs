@@ -1,13 +1,7 @@
 // Stand-in for Unity's AOT namespace, which src only names in a using line.
-using System;
-
 namespace AOT
 {
-	[AttributeUsage(AttributeTargets.Method)]
-	public class MonoPInvokeCallbackAttribute : Attribute
+	internal static class NamespaceMarker
 	{
-		public MonoPInvokeCallbackAttribute(Type type)
-		{
-		}
 	}
 }

@@ -24,7 +24,6 @@ namespace ChartboostSDK
 
 	public enum CBImpressionError
 	{
-		Internal,
 		NoAdFound
 	}
 

@@ -11,7 +11,6 @@ namespace GoogleMobileAds.Api
 
 	public enum AdPosition
 	{
-		Top,
 		Bottom
 	}
 
@@ -37,8 +36,6 @@ namespace GoogleMobileAds.Api
 		public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
 
 		public AdPosition position { get; private set; }
-		public bool loaded { get; private set; }
-		public bool visible { get; private set; }
 
 		public BannerView(string adUnitId, AdSize size, AdPosition position)
 		{
@@ -47,19 +44,16 @@ namespace GoogleMobileAds.Api
 
 		public void LoadAd(AdRequest request)
 		{
-			loaded = true;
 			OnAdLoaded?.Invoke(this, EventArgs.Empty);
 		}
 
 		public void Show()
 		{
-			visible = true;
 			Debug.Log("AdMob banner shown at " + position);
 		}
 
 		public void Hide()
 		{
-			visible = false;
 			Debug.Log("AdMob banner hidden");
 		}
 	}
@@ -69,7 +63,7 @@ namespace GoogleMobileAds.Api
 		public event EventHandler<EventArgs> OnAdLoaded;
 		public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
 
-		public bool loaded { get; private set; }
+		bool loaded;
 
 		public InterstitialAd(string adUnitId)
 		{

@@ -2,7 +2,7 @@
 
 namespace UnityEngine
 {
-    public enum TextureFormat { RGBA32 = 4, DXT1 = 10 }
+    public enum TextureFormat { DXT1 = 10 }
 
     public class Texture : Object
     {
@@ -23,14 +23,11 @@ namespace UnityEngine
 
     public class Sprite : Object
     {
-        public Texture2D texture { get; private set; }
         public Rect rect { get; private set; }
 
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) =>
-            new Sprite { texture = texture, rect = rect };
+            new Sprite { rect = rect };
     }
-
-    public class AudioClip : Object { }
 
     public class Camera : Behaviour
     {
@@ -90,15 +87,12 @@ namespace UnityEngine
 
     public class AudioSource : Behaviour
     {
-        [SerializeField] AudioClip m_Clip;
         [SerializeField] bool m_Mute;
 
-        public AudioClip clip { get => m_Clip; set => m_Clip = value; }
         public bool mute { get => m_Mute; set => m_Mute = value; }
         public bool isPlaying { get; private set; }
 
         public void Play() => isPlaying = true;
-        public void Stop() => isPlaying = false;
     }
 
     [RequireComponent(typeof(RectTransform))]

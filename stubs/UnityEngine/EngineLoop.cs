@@ -188,37 +188,16 @@ namespace UnityEngine
 
         internal static void Resume(Coroutine co)
         {
-            while (!co.done)
-            {
-                if (!co.owner.IsAlive || !co.owner.gameObject.activeInHierarchy) { co.Stop(); return; }
-                var top = co.stack.Peek();
-                bool moved;
-                try { moved = top.MoveNext(); }
-                catch (Exception e) { Debug.LogException(e); co.Stop(); return; }
-                if (co.done) return;
-                if (!moved)
-                {
-                    co.stack.Pop();
-                    if (co.stack.Count == 0) { co.Stop(); return; }
-                    continue;
-                }
-                var yielded = top.Current;
-                co.ready = null;
-                co.endOfFrame = false;
-                co.resumeAt = 0;
-                switch (yielded)
-                {
-                    case IEnumerator inner: co.stack.Push(inner); continue;
-                    case Coroutine other: co.ready = () => other.done; break;
-                    case WaitForSeconds w: co.resumeAt = time + w.seconds; break;
-                    case WaitForEndOfFrame: co.endOfFrame = true; break;
-                    case CustomYieldInstruction c: co.ready = () => !c.keepWaiting; break;
-                    case AsyncOperation op: co.ready = () => op.isDone; break;
-                }
-                co.yieldFrame = frame;
-                waiting.Add(co);
-                return;
-            }
+            if (!co.owner.IsAlive || !co.owner.gameObject.activeInHierarchy) { co.Stop(); return; }
+            bool moved;
+            try { moved = co.routine.MoveNext(); }
+            catch (Exception e) { Debug.LogException(e); co.Stop(); return; }
+            if (co.done) return;
+            if (!moved) { co.Stop(); return; }
+            co.endOfFrame = co.routine.Current is WaitForEndOfFrame;
+            co.resumeAt = co.routine.Current is WaitForSeconds w ? time + w.seconds : 0;
+            co.yieldFrame = frame;
+            waiting.Add(co);
         }
 
         internal static void RunStarts()
@@ -251,7 +230,7 @@ namespace UnityEngine
             {
                 if (co.done) continue;
                 bool due = co.endOfFrame == endOfFrame && (endOfFrame ||
-                    (co.yieldFrame < frame && time + Epsilon >= co.resumeAt && (co.ready is null || co.ready())));
+                    (co.yieldFrame < frame && time + Epsilon >= co.resumeAt));
                 if (due) Resume(co);
                 else waiting.Add(co);
             }
@@ -329,9 +308,6 @@ namespace UnityEngine
                     }
                     go.tr.parentTr?.children.Remove(go.tr);
                     break;
-                case Transform t:
-                    Debug.LogError($"Can't destroy Transform component of '{t.name}'. If you want to destroy the game object, please call 'Destroy' on the game object instead.");
-                    break;
                 case Component c:
                     if (c is MonoBehaviour mb)
                     {
@@ -357,7 +333,7 @@ namespace UnityEngine
         internal static void UnloadScene()
         {
             foreach (var go in objects.ToArray())
-                if (!go.destroyed && go.tr.parentTr is null && !go.isAsset && !go.keepOnLoad) DestroyNow(go);
+                if (!go.destroyed && go.tr.parentTr is null && !go.isAsset) DestroyNow(go);
             Compact();
         }
 

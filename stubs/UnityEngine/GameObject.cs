@@ -13,7 +13,6 @@ namespace UnityEngine
         internal Transform tr;
         internal bool activeField = true;
         internal bool isAsset;
-        internal bool keepOnLoad;
         internal bool held;
         string tagName = "Untagged";
 
@@ -77,8 +76,7 @@ namespace UnityEngine
             }
             if (typeof(UIBehaviour).IsAssignableFrom(type) && tr is not RectTransform) UseRectTransform();
             foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))
-                foreach (var t in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
-                    if (t is not null && GetComponent(t) is null) AddComponent(t);
+                if (GetComponent(req.m_Type0) is null) AddComponent(req.m_Type0);
             var c = (Component)SerializedData.New(type);
             Attach(c);
             if (c is MonoBehaviour b && Engine.CanRun(this)) Engine.Activate(b);

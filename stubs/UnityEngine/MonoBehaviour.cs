@@ -26,16 +26,6 @@ namespace UnityEngine
             return co;
         }
 
-        public void StopCoroutine(Coroutine routine)
-        {
-            if (routine is not null && routine.owner == this) routine.Stop();
-        }
-
-        public void StopCoroutine(IEnumerator routine)
-        {
-            foreach (var co in routines.ToArray()) if (co.root == routine) co.Stop();
-        }
-
         public void StopAllCoroutines()
         {
             foreach (var co in routines.ToArray()) co.Stop();
@@ -57,18 +47,15 @@ namespace UnityEngine
     public sealed class Coroutine : YieldInstruction
     {
         internal readonly MonoBehaviour owner;
-        internal readonly IEnumerator root;
-        internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
+        internal readonly IEnumerator routine;
         internal bool done, endOfFrame;
         internal int yieldFrame;
         internal double resumeAt;
-        internal Func<bool> ready;
 
         internal Coroutine(MonoBehaviour owner, IEnumerator routine)
         {
             this.owner = owner;
-            root = routine;
-            stack.Push(routine);
+            this.routine = routine;
         }
 
         internal void Stop()
@@ -85,9 +72,4 @@ namespace UnityEngine
     }
 
     public sealed class WaitForEndOfFrame : YieldInstruction { }
-
-    public abstract class CustomYieldInstruction
-    {
-        public abstract bool keepWaiting { get; }
-    }
 }

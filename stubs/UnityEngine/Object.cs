@@ -36,32 +36,11 @@ namespace UnityEngine
 
         public static void DestroyObject(Object obj, float t = 0f) => Engine.ScheduleDestroy(obj, t);
 
-        public static void DontDestroyOnLoad(Object target)
-        {
-            GameObject go = target as GameObject ?? (target as Component)?.gameObject;
-            if (go is null) return;
-            if (go.transform.parent is not null)
-            {
-                Debug.LogWarning("DontDestroyOnLoad only works for root GameObjects or components on root GameObjects.");
-                return;
-            }
-            go.keepOnLoad = true;
-        }
-
-        public static T Instantiate<T>(T original) where T : Object => Clone(original, null, SourcePosition(original), null);
-
-        public static T Instantiate<T>(T original, Transform parent) where T : Object => Clone(original, parent, null, null);
-
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object =>
-            Clone(original, parent, worldPositionStays ? SourcePosition(original) : null, null);
-
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => Clone(original, null, position, rotation);
-
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object => Clone(original, parent, position, rotation);
+        public static T Instantiate<T>(T original) where T : Object => Clone(original, SourcePosition(original));
 
         static Vector3? SourcePosition(Object original) => (original as GameObject ?? (original as Component)?.gameObject)?.transform.position;
 
-        static T Clone<T>(T original, Transform parent, Vector3? position, Quaternion? rotation) where T : Object
+        static T Clone<T>(T original, Vector3? position) where T : Object
         {
             if (!original) throw new ArgumentException("The Object you want to instantiate is null.");
             var source = original as GameObject ?? (original as Component)?.gameObject;
@@ -81,9 +60,7 @@ namespace UnityEngine
                 root = CloneTree(source, null, map, pairs);
                 foreach (var (from, to) in pairs) SerializedData.CopyFields(from, to, map, 0);
                 root.name = source.name + "(Clone)";
-                if (parent is not null) root.transform.SetParent(parent, false);
                 if (position.HasValue) root.transform.position = position.Value;
-                if (rotation.HasValue) root.transform.rotation = rotation.Value;
             }
             finally { Engine.suspend--; }
             if (Engine.CanRun(root)) Engine.ActiveChanged(root, true);
@@ -121,11 +98,5 @@ namespace UnityEngine
         }
 
         public static T[] FindObjectsOfType<T>() where T : Object => Engine.FindComponents(typeof(T)).ConvertAll(c => (T)(Object)c).ToArray();
-
-        public static T FindObjectOfType<T>() where T : Object
-        {
-            var found = Engine.FindComponents(typeof(T));
-            return found.Count > 0 ? (T)(Object)found[0] : null;
-        }
     }
 }

@@ -166,7 +166,7 @@ namespace UnityEngine.Purchasing
 			listener.OnInitialized(store, store);
 		}
 
-		class Store : IStoreController, IExtensionProvider, IAppleExtensions
+		class Store : IStoreController, IExtensionProvider
 		{
 			readonly IStoreListener listener;
 
@@ -196,11 +196,6 @@ namespace UnityEngine.Purchasing
 			public T GetExtension<T>() where T : IStoreExtension
 			{
 				return this is T ? (T)(object)this : default(T);
-			}
-
-			public void RestoreTransactions(Action<bool> callback)
-			{
-				callback(true);
 			}
 		}
 	}

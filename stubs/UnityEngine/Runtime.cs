@@ -23,14 +23,13 @@ namespace UnityEngine
         }
     }
 
-    public enum RuntimePlatform { OSXPlayer = 1, WindowsPlayer = 2, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
+    public enum RuntimePlatform { OSXPlayer = 1, IPhonePlayer = 8, Android = 11 }
 
     public static class Application
     {
         static readonly string baseDirectory = Path.TrimEndingDirectorySeparator(AppContext.BaseDirectory);
 
         public static string persistentDataPath { get; internal set; } = Path.Combine(Path.GetTempPath(), "unity-persistent-data");
-        public static string dataPath => baseDirectory;
         public static string streamingAssetsPath => baseDirectory + "/StreamingAssets";
         public static RuntimePlatform platform => RuntimePlatform.Android;
 
@@ -52,9 +51,7 @@ namespace UnityEngine
     {
         public int fingerId { get; set; }
         public Vector2 position { get; set; }
-        public Vector2 deltaPosition { get; set; }
         public TouchPhase phase { get; set; }
-        public int tapCount { get; set; }
     }
 
     public static class Input

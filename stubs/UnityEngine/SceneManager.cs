@@ -6,7 +6,6 @@ namespace UnityEngine
 {
     public class AsyncOperation : YieldInstruction
     {
-        public bool isDone { get; internal set; }
         public float progress { get; internal set; }
         public bool allowSceneActivation { get; set; } = true;
     }
@@ -57,7 +56,6 @@ namespace UnityEngine.SceneManagement
                 catch (Exception e) { Debug.LogException(e); }
                 finally { EngineLoop.EndScene(); }
                 load.operation.progress = 1f;
-                load.operation.isDone = true;
             }
         }
     }

@@ -71,11 +71,6 @@ namespace UnityEngine.SocialPlatforms
 			get { return this; }
 		}
 
-		public IReadOnlyDictionary<string, long> scores
-		{
-			get { return best; }
-		}
-
 		protected virtual string platformName
 		{
 			get { return "Local"; }

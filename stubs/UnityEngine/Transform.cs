@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine's Transform and RectTransform hierarchy (positions and scales, no rotation math).
+// Stand-in for UnityEngine's Transform and RectTransform hierarchy (positions and scales).
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -9,11 +9,9 @@ namespace UnityEngine
         internal readonly List<Transform> children = new List<Transform>();
         Vector3 localPos;
         Vector3 localScl = Vector3.one;
-        Quaternion localRot = Quaternion.identity;
 
         public Vector3 localPosition { get => localPos; set => localPos = value; }
         public Vector3 localScale { get => localScl; set => localScl = value; }
-        public Quaternion rotation { get => localRot; set => localRot = value; }
 
         public Vector3 position
         {
@@ -59,7 +57,6 @@ namespace UnityEngine
         {
             localPos = source.localPos;
             localScl = source.localScl;
-            localRot = source.localRot;
         }
 
         static Vector3 Divide(Vector3 v, Vector3 s) =>

@@ -2,17 +2,15 @@
 using System;
 using System.IO;
 using System.Net.Http;
-using System.Text;
 using System.Threading.Tasks;
 
 namespace UnityEngine
 {
-    public class WWW : CustomYieldInstruction
+    public class WWW
     {
         static readonly HttpClient http = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
-        readonly Task<(byte[], string)> request;
+        readonly Task<byte[]> request;
         byte[] data = new byte[0];
-        string failure;
         bool done;
 
         public WWW(string url)
@@ -23,19 +21,18 @@ namespace UnityEngine
                 return;
             }
             try { data = File.ReadAllBytes(url.StartsWith("file://", StringComparison.OrdinalIgnoreCase) ? new Uri(url).LocalPath : url); }
-            catch (Exception e) { failure = e.Message; }
+            catch (Exception) { }
             done = true;
         }
 
-        static async Task<(byte[], string)> Fetch(string url)
+        static async Task<byte[]> Fetch(string url)
         {
             try
             {
                 using var response = await http.GetAsync(url).ConfigureAwait(false);
-                var body = await response.Content.ReadAsByteArrayAsync().ConfigureAwait(false);
-                return (body, response.IsSuccessStatusCode ? null : $"{(int)response.StatusCode} {response.ReasonPhrase}");
+                return await response.Content.ReadAsByteArrayAsync().ConfigureAwait(false);
             }
-            catch (Exception e) { return (new byte[0], e.Message); }
+            catch (Exception) { return new byte[0]; }
         }
 
         public bool isDone
@@ -44,7 +41,7 @@ namespace UnityEngine
             {
                 if (!done && request.IsCompleted)
                 {
-                    (data, failure) = request.Result;
+                    data = request.Result;
                     done = true;
                 }
                 return done;
@@ -52,35 +49,13 @@ namespace UnityEngine
         }
 
         public byte[] bytes => isDone ? data : new byte[0];
-        public string error => isDone ? failure : null;
-        public string text => new UTF8Encoding(false).GetString(bytes).TrimStart('\uFEFF');
-        public override bool keepWaiting => !isDone;
 
         public void LoadImageIntoTexture(Texture2D texture)
         {
-            var (w, h) = ImageSize(bytes);
-            texture.width = w;
-            texture.height = h;
-        }
-
-        static (int, int) ImageSize(byte[] b)
-        {
-            if (b.Length >= 24 && b[0] == 0x89 && b[1] == 'P' && b[2] == 'N' && b[3] == 'G')
-                return (BigEndian(b, 16, 4), BigEndian(b, 20, 4));
-            if (b.Length >= 4 && b[0] == 0xFF && b[1] == 0xD8)
-            {
-                int i = 2;
-                while (i + 9 < b.Length)
-                {
-                    if (b[i] != 0xFF) { i++; continue; }
-                    int marker = b[i + 1];
-                    if (marker == 0xFF || marker == 0x01 || (marker >= 0xD0 && marker <= 0xD9)) { i += marker == 0xFF ? 1 : 2; continue; }
-                    if (marker >= 0xC0 && marker <= 0xCF && marker != 0xC4 && marker != 0xC8 && marker != 0xCC)
-                        return (BigEndian(b, i + 7, 2), BigEndian(b, i + 5, 2));
-                    i += 2 + BigEndian(b, i + 2, 2);
-                }
-            }
-            return (8, 8);
+            byte[] b = bytes;
+            if (b.Length < 24 || b[0] != 0x89 || b[1] != 'P' || b[2] != 'N' || b[3] != 'G') return;
+            texture.width = BigEndian(b, 16, 4);
+            texture.height = BigEndian(b, 20, 4);
         }
 
         static int BigEndian(byte[] b, int at, int count)

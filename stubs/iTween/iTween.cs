@@ -8,10 +8,8 @@ public static class iTween
 {
 	public enum EaseType
 	{
-		linear,
 		easeInSine,
-		easeInOutQuart,
-		easeOutExpo
+		easeInOutQuart
 	}
 
 	class Run
@@ -42,44 +40,22 @@ public static class iTween
 
 	public static void MoveTo(GameObject target, Hashtable args)
 	{
-		args = Clean(args);
 		Transform transform = target.transform;
 		Vector3 from = transform.position;
-		Vector3 to = from;
-		if (args["position"] is Vector3)
-		{
-			to = (Vector3)args["position"];
-		}
-		else if (args["position"] is Transform)
-		{
-			to = ((Transform)args["position"]).position;
-		}
-		float x = args.ContainsKey("x") ? Convert.ToSingle(args["x"]) : to.x;
+		Vector3 to = args["position"] is Vector3 ? (Vector3)args["position"] : from;
 		float y = args.ContainsKey("y") ? Convert.ToSingle(args["y"]) : to.y;
-		float z = args.ContainsKey("z") ? Convert.ToSingle(args["z"]) : to.z;
 		Start(target, "MoveTo", args, p =>
 		{
-			transform.position = new Vector3(Lerp(from.x, x, p), Lerp(from.y, y, p), Lerp(from.z, z, p));
+			transform.position = new Vector3(Lerp(from.x, to.x, p), Lerp(from.y, y, p), Lerp(from.z, to.z, p));
 			return null;
 		});
 	}
 
 	public static void ValueTo(GameObject target, Hashtable args)
 	{
-		args = Clean(args);
 		float from = Convert.ToSingle(args["from"]);
 		float to = Convert.ToSingle(args["to"]);
 		Start(target, "ValueTo", args, p => Lerp(from, to, p));
-	}
-
-	static Hashtable Clean(Hashtable args)
-	{
-		Hashtable table = new Hashtable(StringComparer.OrdinalIgnoreCase);
-		foreach (DictionaryEntry entry in args)
-		{
-			table[entry.Key.ToString()] = entry.Value;
-		}
-		return table;
 	}
 
 	static void Start(GameObject target, string method, Hashtable args, Func<float, object> step)
@@ -89,8 +65,7 @@ public static class iTween
 		run.target = target;
 		run.method = method;
 		run.time = args.ContainsKey("time") ? Convert.ToSingle(args["time"]) : 1f;
-		run.ease = args["easetype"] is string ? (EaseType)Enum.Parse(typeof(EaseType), (string)args["easetype"], true)
-			: args["easetype"] is EaseType ? (EaseType)args["easetype"] : EaseType.easeOutExpo;
+		run.ease = (EaseType)args["easetype"];
 		run.step = step;
 		run.onupdate = args["onupdate"] as string;
 		run.onupdatetarget = args["onupdatetarget"] as GameObject ?? target;
@@ -154,17 +129,11 @@ public static class iTween
 
 	static float Ease(EaseType ease, float t)
 	{
-		switch (ease)
+		if (ease == EaseType.easeInSine)
 		{
-			case EaseType.easeInSine:
-				return 1f - (float)Math.Cos(t * Math.PI / 2);
-			case EaseType.easeInOutQuart:
-				return t < 0.5f ? 8f * t * t * t * t : 1f - (float)Math.Pow(-2f * t + 2f, 4) / 2f;
-			case EaseType.easeOutExpo:
-				return t >= 1f ? 1f : 1f - (float)Math.Pow(2, -10 * t);
-			default:
-				return t;
+			return 1f - (float)Math.Cos(t * Math.PI / 2);
 		}
+		return t < 0.5f ? 8f * t * t * t * t : 1f - (float)Math.Pow(-2f * t + 2f, 4) / 2f;
 	}
 
 	static float Lerp(float from, float to, float p)
