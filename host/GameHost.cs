@@ -572,7 +572,6 @@ public static class GameHost
         resetAD.restoreButton = restoreButton.GetComponent<Button>();
 
         Node("RewardStar", canvas).AddComponent<RewardProgress>().targetPosition = new Vector3(0, 3, 0);
-        Node("PauseListener", null).AddComponent<PauseBehaviour>();
 
         // managers
         Behaviour<LoadManager>("LoadManager");

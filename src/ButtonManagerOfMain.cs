@@ -91,10 +91,6 @@ public class ButtonManagerOfMain : MonoBehaviour
 		StartNewGame();
 	}
 
-	/// <summary>
-	/// Builds the board of the chosen mode and difficulty. A saved game of that kind is resumed by
-	/// the board itself.
-	/// </summary>
 	void StartNewGame()
 	{
 		SoundManager.Instance.buttonSource.Play();
@@ -108,7 +104,6 @@ public class ButtonManagerOfMain : MonoBehaviour
 			_advanceMode = Instantiate(ButtonManager.instance.advanceMode);
 			_advanceMode.name = "AdvanceMode";
 		}
-		tipsCountText.text = PlayerPrefs.GetInt("TipsCount").ToString();
 		ButtonManager.instance.gameStartUI.SetActive(false);
 		ButtonManager.instance.gameUI.SetActive(true);
 	}

@@ -215,7 +215,7 @@ public class LoadManager : MonoBehaviour {
 			if (ws [5].isDone) {
 				string json = System.Text.Encoding.UTF8.GetString (ws [5].bytes);
 				BoxSaveManager.instance.BoxSavesDataOfhard = JsonHelper.FromJson<BoxSaveLevel> (json);
-				Debug.Log ("Load for Android . BoxSaveManager.instance.BoxSavesDataOfhard.Length is :" + BoxSaveManager.instance.BoxSavesDataOfhard.Length);
+				Debug.Log ("Load for Android . BoxSaveManager.instance.BoxSavesDataOfHard.Length is :" + BoxSaveManager.instance.BoxSavesDataOfhard.Length);
 				wwwIsDone [5] = true;
 			}
 

@@ -2,7 +2,6 @@ using UnityEngine;
 
 public class VideoAD : CommonUI
 {
-    // Singleton.
     public static VideoAD instance { get; private set; }
     void Awake()
     {

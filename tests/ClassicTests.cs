@@ -66,7 +66,7 @@ public class ClassicTests
 
         int given = Given();
         string before = Digit(given);
-        SoundManager.Instance.falseClickSource.Stop();
+        Assert.False(SoundManager.Instance.falseClickSource.isPlaying);
         Enter(g, given, before == "1" ? 2 : 1);
         Assert.Equal(before, Digit(given));
         Assert.True(SoundManager.Instance.falseClickSource.isPlaying);
@@ -159,7 +159,7 @@ public class ClassicTests
         using var g = new Game();
         g.Start("Classic", "Easy");
         List<int> hidden = Hidden();
-        SoundManager.Instance.revokeSource.Stop();
+        Assert.False(SoundManager.Instance.revokeSource.isPlaying);
         g.Do("click ButtonManager ClickRevokeButton");
         Assert.False(SoundManager.Instance.revokeSource.isPlaying);
         Assert.True(SoundManager.Instance.falseClickSource.isPlaying);

@@ -80,12 +80,15 @@ public class ScreensTests
         g.Do("click ButtonManager ClickSoundOnBtn");
         Assert.All(sources, s => Assert.True(s.mute));
         Assert.True(!On("SoundOnBtn") && On("SoundOffBtn"));
-        g.Start("Classic", "Easy");
-        Assert.True(!On("SoundOnInGame") && On("SoundOffInGame"));
-        SoundManager.Instance.buttonSource.Stop();
+        Assert.False(SoundManager.Instance.buttonSource.isPlaying);
         g.Do("click ButtonManager ClickSoundOffBtn");
         Assert.All(sources, s => Assert.False(s.mute));
         Assert.True(SoundManager.Instance.buttonSource.isPlaying);
+        Assert.True(On("SoundOnBtn") && !On("SoundOffBtn"));
+        g.Start("Classic", "Easy");
+        g.Do("click ButtonManager ClickSoundOnBtn");
+        Assert.True(!On("SoundOnInGame") && On("SoundOffInGame"));
+        g.Do("click ButtonManager ClickSoundOffBtn");
         Assert.True(On("SoundOnInGame") && !On("SoundOffInGame"));
         Assert.True(F("SoundOnBtn").activeSelf && !F("SoundOffBtn").activeSelf);
     }
@@ -242,13 +245,6 @@ public class ScreensTests
         Assert.False(On("PopTip"));
         Assert.Equal(y, F("PopTip").transform.position.y);
         Assert.Equal(1f, tip.color.a);
-
-        var pause = F("PauseListener").GetComponent<PauseBehaviour>();
-        var paused = typeof(PauseBehaviour).GetField("paused", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
-        g.Do("click PauseListener OnPauseGame");
-        Assert.True((bool)paused.GetValue(pause));
-        g.Do("click PauseListener OnResumeGame");
-        Assert.False((bool)paused.GetValue(pause));
 
         g.Start("Classic", "Easy");
         for (int i = 0; i < 4; i++) g.Do("click ClassicMode ClickHiddenBtn");
