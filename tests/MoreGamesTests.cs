@@ -94,11 +94,12 @@ public sealed class MoreGamesTests : IDisposable
 		using var g = new Game();
 		g.Do("click Rate RateStar", "click SocialShare Share");
 		string store = Regex.Match(g.Log, "OpenURL: (.+)\n").Groups[1].Value;
-		string english = Regex.Match(g.Log, "GPShare: share \"My Share\": (.+)" + Regex.Escape(store) + "\n").Groups[1].Value;
+		string Shared() => Regex.Match(g.Log, "GPShare: share \"My Share\": (.+)" + Regex.Escape(store) + "\n").Groups[1].Value;
+		string english = Shared();
 		CultureInfo.CurrentCulture = new CultureInfo("zh-CN");
 		g.Restart();
 		g.Do("click SocialShare Share");
-		string chinese = Regex.Match(g.Log, "GPShare: share \"My Share\": (.+)" + Regex.Escape(store) + "\n").Groups[1].Value;
+		string chinese = Shared();
 		Assert.StartsWith(Store, store);
 		Assert.NotEqual("", english);
 		Assert.NotEqual("", chinese);

@@ -1,6 +1,5 @@
-// Stand-in for Unity's Social API: the active platform (a local one until another is installed) signs the local user in, keeps scores in memory and logs its boards.
+// Stand-in for Unity's Social API: the active platform (a local one until another is installed) signs the local user in, logs reported scores and its boards.
 using System;
-using System.Collections.Generic;
 using UnityEngine.SocialPlatforms;
 
 namespace UnityEngine
@@ -62,8 +61,6 @@ namespace UnityEngine.SocialPlatforms
 
 	public class Local : ISocialPlatform, ILocalUser
 	{
-		readonly Dictionary<string, long> best = new Dictionary<string, long>();
-
 		public bool authenticated { get; private set; }
 
 		public ILocalUser localUser
@@ -90,11 +87,6 @@ namespace UnityEngine.SocialPlatforms
 		{
 			if (authenticated)
 			{
-				long old;
-				if (!best.TryGetValue(board, out old) || score > old)
-				{
-					best[board] = score;
-				}
 				Debug.Log(platformName + ": score " + score + " reported to " + board);
 			}
 			if (callback != null)
