@@ -79,7 +79,11 @@ public class ChartboostSetup : MonoBehaviour
     {
         Debug.Log("chartboost:didCloseRewardedVideo: " + location);
         Chartboost.cacheRewardedVideo(CBLocation.HomeScreen);
-        VideoAD.instance.RewardedVideoCallback();
+        if (chartComplete)
+        {
+            chartComplete = false;
+            VideoAD.instance.RewardedVideoCallback();
+        }
     }
 
     private void didClickRewardedVideo(CBLocation location)

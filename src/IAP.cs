@@ -7,8 +7,8 @@ public class IAP : MonoBehaviour, IStoreListener
 {
     public static IAP instance { get; private set; }
 
-    private static IStoreController m_StoreController; //  The Unity Purchasing system.
-    private static IExtensionProvider m_StoreExtensionProvider; //  The store-specific Purchasing subsystems.
+    private IStoreController m_StoreController; //  The Unity Purchasing system.
+    private IExtensionProvider m_StoreExtensionProvider; //  The store-specific Purchasing subsystems.
 
     private const string kProductIDRemoveAD = "com.zenbetix.logicsudoku.removeads";     //SKU
     private const string kProductIDTipsItem = "com.zenbetix.logicsudoku.tips";

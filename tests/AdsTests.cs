@@ -68,6 +68,23 @@ public class AdsTests
     }
 
     [Fact]
+    public void VideoClosedBeforeItEndsGivesNoHints()
+    {
+        Chartboost.closedEarly = true;
+        try
+        {
+            using Game g = Panel();
+            g.Do("click ButtonManager ClickWatchVideoBtn", "wait 0.1");
+            Assert.Equal("0", Game.Text("TipsCount"));
+            Assert.False(Active("Loading"));
+        }
+        finally
+        {
+            Chartboost.closedEarly = false;
+        }
+    }
+
+    [Fact]
     public void UnpaidBuysNothing()
     {
         using Game g = Panel();
@@ -90,6 +107,16 @@ public class AdsTests
         g.Do("click ButtonManager ClickPurchaseBtn");
         Assert.Equal("10", Game.Text("TipsCount"));
         Assert.False(Active("PurchaseUI") || Active("Loading") || TimeController.instance.isPauseTime);
+    }
+
+    [Fact]
+    public void PurchaseAfterSceneReloadReachesTheNewScene()
+    {
+        using Game g = new Game(1);
+        g.Do("click CommonUI LoadNextScene Main", "wait 0.1");
+        UnityPurchasing.ApproveNextPurchase();
+        g.Do("click IAP Remove_Ads");
+        Assert.False(Active("RemoveAdBtn") || Active("RestoreBtn"));
     }
 
     [Fact]

@@ -1,4 +1,4 @@
-// Stand-in for the Chartboost ads plug-in: caches succeed, shows are logged, a shown rewarded video completes and closes on the next frame.
+// Stand-in for the Chartboost ads plug-in: caches succeed, shows are logged, a shown rewarded video completes (unless closedEarly) and closes on the next frame.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -30,6 +30,7 @@ namespace ChartboostSDK
 	public class Chartboost : MonoBehaviour
 	{
 		public static bool noFill;
+		public static bool closedEarly;
 
 		public static event Action<CBLocation> didCacheRewardedVideo;
 		public static event Action<CBLocation, CBImpressionError> didFailToLoadRewardedVideo;
@@ -72,7 +73,10 @@ namespace ChartboostSDK
 			finished = () =>
 			{
 				EngineLoop.Tick -= finished;
-				didCompleteRewardedVideo?.Invoke(location, rewardAmount);
+				if (!closedEarly)
+				{
+					didCompleteRewardedVideo?.Invoke(location, rewardAmount);
+				}
 				didDismissRewardedVideo?.Invoke(location);
 				didCloseRewardedVideo?.Invoke(location);
 			};
