@@ -16,14 +16,12 @@ public class MoreGameCell : TableViewCell {
 
 	public string appid;
 
-	//Only update the text elements the first time this cell is assigned, to save performance
-	private bool assigned;
+	//Only update the text elements when this cell is assigned another row, to save performance
+	private int assignedRow = -1;
 
 	public void SetCellInfo(int row, MoreGameCellInfo cellInfo)
 	{
-        // Contents are set only once, so a reused cell keeps its first row's data even when shown
-        // for another row.
-        if (assigned==false)
+        if (assignedRow != row)
         {
             titleText.text = cellInfo.title;
             subTitleText.text = cellInfo.subTitle;
@@ -36,7 +34,7 @@ public class MoreGameCell : TableViewCell {
             numberText.text = (row + 1).ToString();
             // A null tex throws here; the full texture is used with its pivot at the centre.
             iconImage.sprite = Sprite.Create(cellInfo.tex, new Rect(0, 0, cellInfo.tex.width, cellInfo.tex.height), new Vector2(0.5f, 0.5f));
-            assigned = true;
+            assignedRow = row;
         }
 		
 	}

@@ -95,8 +95,8 @@ public class ConfigDownload : MonoBehaviour
 }
 
 /// <summary>
-/// Polls a WWW request each frame; once it finishes it saves any non-empty body as the config and
-/// destroys its own GameObject.
+/// Polls a WWW request each frame; once it finishes it saves a non-empty body without error as the
+/// config and destroys its own GameObject.
 /// </summary>
 public class MoreGameConfigDownload : MonoBehaviour
 {
@@ -120,7 +120,7 @@ public class MoreGameConfigDownload : MonoBehaviour
             Debug.LogFormat("--download {0} completed!", filename);
             // An empty or failed response is not saved and the callback is skipped, so
             // MoreGameConfigCheck keeps returning early.
-            if (www.bytes.Length > 0)
+            if (www.bytes.Length > 0 && string.IsNullOrEmpty(www.error))
             {
                 WebDataSave.SaveJsonToLocal(filename, www.bytes);
                 if (downloadCallBack != null)

@@ -33,9 +33,11 @@ public class MoreGameImageDownload : MonoBehaviour
                 _cellInfo.tex = new Texture2D(4, 4, TextureFormat.DXT1, false);
                 www.LoadImageIntoTexture(_cellInfo.tex);
             }
-            // Bytes are saved even when the download failed, which may cache an empty file that
-            // later counts as existing.
-            WebDataSave.SaveImageToLocal(filename, www.bytes);
+            // Only a download without error is cached, so a failed icon is fetched again next time.
+            if (string.IsNullOrEmpty(www.error))
+            {
+                WebDataSave.SaveImageToLocal(filename, www.bytes);
+            }
             if (downloadCallBack != null)
             {
                 downloadCallBack(_cellInfo);

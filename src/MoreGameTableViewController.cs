@@ -58,25 +58,23 @@ public class MoreGameTableViewController : MonoBehaviour
 	
 	public TableViewCell GetCellForRowInTableView( TableView tableView, int row )
 	{
-		// Recycled cells are returned as they are, without SetCellInfo for the new row.
 		MoreGameCell cell = tableView.GetReusableCell( m_cellPrefab.reuseIdentifier ) as MoreGameCell;
 		if( cell == null )
 		{
 			cell = (Instantiate(m_cellPrefab) as MoreGameCell);
 			// Pre-increment gives names starting at 1.
 			cell.name = "MoreGameCellInstance_" + ++m_numInstancesCreated;
-            
-            if (row < MoreGameDataSource.instance.cellList.Count)
-            {
-                MoreGameCellInfo cellInfo = (MoreGameCellInfo)MoreGameDataSource.instance.cellList[row];
-                cell.SetCellInfo(row, cellInfo);
-            }
 			
 			Button btn = cell.enterButton;
 			// The listener is added once per instance, so reused cells do not stack handlers.
 			btn.onClick.AddListener(() => 
 				{EnterButtonOnClick(btn.gameObject);}
 			);
+		}
+		if (row < MoreGameDataSource.instance.cellList.Count)
+		{
+			MoreGameCellInfo cellInfo = (MoreGameCellInfo)MoreGameDataSource.instance.cellList[row];
+			cell.SetCellInfo(row, cellInfo);
 		}
 		return cell;
 	}

@@ -80,12 +80,13 @@ public sealed class MoreGamesTests : IDisposable
 	{
 		string data = Path.Combine(Path.GetTempPath(), "sudoku-test-" + Guid.NewGuid().ToString("N"));
 		Directory.CreateDirectory(data);
-		File.WriteAllText(Path.Combine(data, "moregame.json"), "[{\"appid\":\"x\",\"titleen\":\"Cached\",\"imgcn\":\"words.png\"}]");
+		File.WriteAllText(Path.Combine(data, "moregame.json"), "[{\"appid\":\"x\",\"titleen\":\"Cached\",\"imgcn\":\"gone.png\"}]");
 		using var g = new Game(1, data);
 		string shown = OpenList(g);
 		Assert.Contains("Number: 1\nTitle: Cached\n", shown);
 		Assert.DoesNotContain("Number: 2", shown);
 		Assert.Contains("Blocks", File.ReadAllText(Path.Combine(data, "moregame.json")));
+		Assert.False(File.Exists(Path.Combine(data, "gone.png")));
 	}
 
 	[Fact]

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.WWW: reads plain paths and file:// URLs at once, http(s):// through HttpClient.
+// Stand-in for UnityEngine.WWW: reads plain paths and file:// URLs at once, http(s):// through HttpClient; a failed read or an HTTP error status sets error.
 using System;
 using System.IO;
 using System.Net.Http;
@@ -11,6 +11,7 @@ namespace UnityEngine
         static readonly HttpClient http = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
         readonly Task<byte[]> request;
         byte[] data = new byte[0];
+        string failure;
         bool done;
 
         public WWW(string url)
@@ -21,18 +22,19 @@ namespace UnityEngine
                 return;
             }
             try { data = File.ReadAllBytes(url.StartsWith("file://", StringComparison.OrdinalIgnoreCase) ? new Uri(url).LocalPath : url); }
-            catch (Exception) { }
+            catch (Exception e) { failure = e.Message; }
             done = true;
         }
 
-        static async Task<byte[]> Fetch(string url)
+        async Task<byte[]> Fetch(string url)
         {
             try
             {
                 using var response = await http.GetAsync(url).ConfigureAwait(false);
+                if (!response.IsSuccessStatusCode) failure = (int)response.StatusCode + " " + response.ReasonPhrase;
                 return await response.Content.ReadAsByteArrayAsync().ConfigureAwait(false);
             }
-            catch (Exception) { return new byte[0]; }
+            catch (Exception e) { failure = e.Message; return new byte[0]; }
         }
 
         public bool isDone
@@ -49,6 +51,8 @@ namespace UnityEngine
         }
 
         public byte[] bytes => isDone ? data : new byte[0];
+
+        public string error => isDone ? failure : null;
 
         public void LoadImageIntoTexture(Texture2D texture)
         {
