@@ -21,12 +21,12 @@ public class RectMove
 		x_step = step;
 		x_num_max = num_max;
 		
-		// Target is page num times step; for example page 2 with step 950 gives 1900 << 16. It is
-		// clamped to num_max pages.
-		x_aim = x_step*num << 16;
+		// Target is minus page num times step, as XMoveUp keeps it; for example page 2 with step 950
+		// gives -1900 << 16. It is clamped to num_max pages.
+		x_aim = -(x_step*num << 16);
 		loop = isLoop;
-		if(x_aim >= x_step * x_num_max << 16)
-		{x_aim = x_step * x_num_max << 16;}
+		if(x_aim <= -(x_step * x_num_max << 16))
+		{x_aim = -(x_step * x_num_max << 16);}
 		// Starts half a step, step << 15, short of the target so the first update slides in.
 		x = x_aim - (x_step << 15);
 	}
