@@ -102,7 +102,7 @@ public class AdsManager
             return;
         }
 
-        if(System.DateTime.Now.Subtract(bannerStartTime).Seconds > WAIT_BANNER_TIME)
+        if(System.DateTime.Now.Subtract(bannerStartTime).TotalSeconds > WAIT_BANNER_TIME)
         {
             bannerActive = true;
 
@@ -117,7 +117,7 @@ public class AdsManager
 
         interLog = "c-" + rand+":"+R_inter;
 
-        if (rand  <= R_inter)
+        if (rand  < R_inter)
         {
             UnityEngine.Debug.LogFormat("show inter rand {0},R_inter {1}",rand,R_inter);
             ResetInterADCnt();
@@ -140,7 +140,7 @@ public class AdsManager
     public bool IsVideoADEnable()
     {
         int rand = UnityEngine.Random.Range(0,100);
-        if (rand <= R_video)
+        if (rand < R_video)
         {
             UnityEngine.Debug.LogFormat("show video rand {0},R_inter {1}",rand,R_video);
             ResetVideoADCnt();
@@ -181,7 +181,7 @@ public class AdsManager
 
         for (int i = 0; i < len; i++)
         {
-            if(rand <= ad_val[i])
+            if(rand < ad_val[i])
             {
                 UnityEngine.Debug.LogFormat("banner gen ad type = {0}",(AdBannerType)i);
                 return (AdBannerType)i;
@@ -264,7 +264,7 @@ public class AdsManager
 
         for (int i = 0; i < cnt; i++)
         {
-            if(rand <= ad_val[i] && ready_ad[i] < len)
+            if(rand < ad_val[i] && ready_ad[i] < len)
             {
                 UnityEngine.Debug.LogFormat("inter gen ad type = {0}",(AdInterType)ready_ad[i]);
                 return (AdInterType)ready_ad[i];
@@ -315,7 +315,7 @@ public class AdsManager
 
         for (int i = 0; i < cnt; i++)
         {
-            if(rand <= ad_val[i] && ready_ad[i] < len)
+            if(rand < ad_val[i] && ready_ad[i] < len)
             {
                 UnityEngine.Debug.LogFormat("inter gen ad type = {0}",(AdInterType)ready_ad[i]);
                 return (AdInterType)ready_ad[i];
@@ -349,7 +349,7 @@ public class AdsManager
 
             Debug.LogFormat("--screen width {0}", Screen.width);
 
-            Admob.instance.ShowBanner();
+            Admob.instance.ShowBanner(yOffset);
         }
     }
 

@@ -83,14 +83,15 @@ public class Leaderboard : MonoBehaviour {
 			autherticated = true;
 			if (success) {
 				Debug.Log ("Login Sucess");
+				Social.ShowLeaderboardUI();
 			} else {
 				Debug.Log ("Login failed");
 			}
 		});
 		}
-		// Runs right after starting sign-in, without waiting for the callback, so on the first
-		// call the UI may open before sign-in completes.
+		else{
 		Social.ShowLeaderboardUI();
+		}
 	}
 	public void ShowAchievement(){
 		AndroidShowToast("show achievement!");

@@ -25,7 +25,7 @@ public class WebDataSave:MonoBehaviour
     {
         get
         {
-            if (_instance == null)
+            if ((object)_instance == null)
             {
                 // Creating a MonoBehaviour with new gives an object that Unity does not manage;
                 // only the static methods are needed.
