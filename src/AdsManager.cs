@@ -259,6 +259,7 @@ public class AdsManager
         }
 
         rand =UnityEngine.Random.Range(0, val_add);
+        inter_gen_log = rand + ":" + val_add;
 
         UnityEngine.Debug.LogFormat("inter rand ad = {0} val_add = {1}",rand,val_add);
 
@@ -310,6 +311,7 @@ public class AdsManager
         }
 
         rand =UnityEngine.Random.Range(0, val_add);
+        inter_gen_log = rand + ":" + val_add;
 
         UnityEngine.Debug.LogFormat("inter rand ad = {0} val_add = {1}",rand,val_add);
 

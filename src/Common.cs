@@ -30,10 +30,12 @@ public class Common
     public int isChineseLanguge()
     {
         string country;
-        AndroidJavaClass localeClass = new AndroidJavaClass("java/util/Locale");
-        AndroidJavaObject localeObj = localeClass.CallStatic<AndroidJavaObject>("getDefault");
-        AndroidJavaObject USorCN = localeClass.GetStatic<AndroidJavaObject>("US");
-        country = localeObj.Call<String>("getDisplayLanguage", USorCN);
+        using (AndroidJavaClass localeClass = new AndroidJavaClass("java/util/Locale"))
+        using (AndroidJavaObject localeObj = localeClass.CallStatic<AndroidJavaObject>("getDefault"))
+        using (AndroidJavaObject USorCN = localeClass.GetStatic<AndroidJavaObject>("US"))
+        {
+            country = localeObj.Call<String>("getDisplayLanguage", USorCN);
+        }
         if (country.Equals("Chinese"))
         {
             return 1;

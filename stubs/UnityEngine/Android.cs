@@ -4,7 +4,7 @@ using System.Globalization;
 
 namespace UnityEngine
 {
-    public class AndroidJavaObject
+    public class AndroidJavaObject : IDisposable
     {
         const string Locale = "java/util/Locale";
         const string UnityPlayer = "com/unity3d/player/UnityPlayer";
@@ -20,6 +20,8 @@ namespace UnityEngine
             this.className = className.Replace('.', '/');
             this.culture = culture;
         }
+
+        public void Dispose() { }
 
         public T Call<T>(string methodName, params object[] args) => As<T>(Answer(methodName, args, false));
         public T CallStatic<T>(string methodName, params object[] args) => As<T>(Answer(methodName, args, true));
