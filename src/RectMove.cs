@@ -40,23 +40,22 @@ public class RectMove
 	{
 		int v = (x_aim - x);
 		// Caps the gap at 650 px before easing; each update covers a quarter of the remaining gap.
-		if(v > 650 << 16){v = 650 << 16;}
-		if(v < -650 << 16){v = -650 << 16;}
+		if(v > SELECT_MAX << 16){v = SELECT_MAX << 16;}
+		if(v < -SELECT_MAX << 16){v = -SELECT_MAX << 16;}
 		x += v >> 2;
 	}
 
 	public void XMoveUp()
 	{
-		int v = 1;
 		// A snap happens when the drag moves more than a seventh of a step (950/7 = 135 px) or the
 		// last drag delta is over 10 px.
 		if(x - x_aim > (x_step/7) << 16 || x_v < -10)
 		{
-			x_aim += (1 * v) * x_step << 16;
+			x_aim += x_step << 16;
 		}
 		else if(x - x_aim < -(x_step/7) << 16 || x_v > 10)
 		{
-			x_aim -= (1 * v) * x_step << 16;
+			x_aim -= x_step << 16;
 		}
 
 		if(loop == false)
@@ -74,10 +73,10 @@ public class RectMove
 		}
 		x_v = 0;
 	}
-	public void XMoveMove(int x_derta)
+	public void XMoveMove(int x_delta)
 	{
 		
-		x_v = x_derta;
+		x_v = x_delta;
 		
 		// Dragging right gives a negative delta, so x grows.
 		x -= x_v << 16;

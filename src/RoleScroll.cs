@@ -164,8 +164,8 @@ public class RoleScroll : MonoBehaviour, IPointerDownHandler, IPointerUpHandler,
 		endPoint = eventData.position;
 		// The delta is the movement since the last drag event, because startPoint is updated to
 		// endPoint below.
-		int x_derta = (int)(startPoint.x-endPoint.x);
-		move.XMoveMove(x_derta);
+		int x_delta = (int)(startPoint.x-endPoint.x);
+		move.XMoveMove(x_delta);
 		SetRolesPosition();
 
 		startPoint = endPoint;
@@ -208,25 +208,19 @@ public class RoleScroll : MonoBehaviour, IPointerDownHandler, IPointerUpHandler,
 		move = new RectMove();
 
         // Editor-placed positions are saved as offsets relative to a page.
-        var vector = closeButton.transform.localPosition;
-        closeButtonPosOffset = new Vector3(vector.x,vector.y,vector.z);
+        closeButtonPosOffset = closeButton.transform.localPosition;
 
-		vector = titleText.transform.localPosition;
-		titleTextPosOffset = new Vector3(vector.x, vector.y, vector.z);
+		titleTextPosOffset = titleText.transform.localPosition;
 
-		vector = changeButton.transform.localPosition;
-		changeButtonPosOffset = new Vector3(vector.x, vector.y, vector.z);
+		changeButtonPosOffset = changeButton.transform.localPosition;
 	}
 	// Use this for initialization
 	void Start ()
 	{
 		for (int i = 0; i < roles.Length; i++)
 		{
-			RectTransform rowRectTransform = roles[i].GetComponent<RectTransform>();
-			rowRectTransform.sizeDelta = new Vector2(roleWidth, roleHeight);
-
-			RectTransform colRectTransform = roles[i].GetComponent<RectTransform>();
-			colRectTransform.sizeDelta = new Vector2(roleWidth, roleHeight);
+			RectTransform roleRectTransform = roles[i].GetComponent<RectTransform>();
+			roleRectTransform.sizeDelta = new Vector2(roleWidth, roleHeight);
 		}
 
 		move.x = 0;
