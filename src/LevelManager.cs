@@ -29,15 +29,15 @@ public class LevelManager : MonoBehaviour {
 
 	/// <summary>
 	/// Formats seconds as hh:mm:ss. The middle field is minutes within the hour: for 3725 s, hour
-	/// 1, second 62-60 = 2, sec 3725-3720 = 5, giving "01:02:05".
+	/// 1, minute 62-60 = 2, second 3725-3720 = 5, giving "01:02:05".
 	/// </summary>
 	public string GetTimeFormat(float _second)
 	{
 		int hour = (int)_second/60/60;
-		int minute =(int)_second/60;
-		int second = (int)(_second/60.0f-hour*60);
-		int sec = (int)(_second - minute*60);
-		return string.Format("{0:d2}:{1:d2}:{2:d2}", hour, second, sec);
+		int totalMinutes =(int)_second/60;
+		int minute = (int)(_second/60.0f-hour*60);
+		int second = (int)(_second - totalMinutes*60);
+		return string.Format("{0:d2}:{1:d2}:{2:d2}", hour, minute, second);
 	}
 
 	//格子从左上开始渐变
@@ -72,8 +72,8 @@ public class LevelManager : MonoBehaviour {
 	{
 		SoundManager.Instance.passSource.Play ();
 		difficultyText.text = ButtonManagerOfMain.instance.difficultyBg.text;
-		float bestTime2 = PlayerPrefs.GetFloat (InitNumManager.GetDiffcultyName (GlobalValue.gameMode, GlobalValue.gameDiffculty) + "BestTime");
-		besttime_Text.text = GetTimeFormat(bestTime2);
+		float bestTime = PlayerPrefs.GetFloat (InitNumManager.GetDiffcultyName (GlobalValue.gameMode, GlobalValue.gameDiffculty) + "BestTime");
+		besttime_Text.text = GetTimeFormat(bestTime);
 		time_Text.text = GetTimeFormat (TimeController.instance._second);
 		GameOverUI.SetActive (true);
 		// Starts at zero width so DOScaleX can grow the panel open over one second.

@@ -457,18 +457,18 @@ public class StaticManager : MonoBehaviour
     {
       
 
-        float persecond = PlayerPrefs.GetFloat(InitNumManager.GetDiffcultyName(gamemode, diffculty) + "BestTime");
+        float bestTime = PlayerPrefs.GetFloat(InitNumManager.GetDiffcultyName(gamemode, diffculty) + "BestTime");
         // The cast binds before the division, so this is integer division. Example: 3725.4 s gives
-        // hour 1, minute1 62, minute (int)(62.09-60)=2, second (int)(3725.4-3720)=5, shown as
+        // hour 1, totalMinutes 62, minute (int)(62.09-60)=2, second (int)(3725.4-3720)=5, shown as
         // 01:02:05.
-        int hour = (int)persecond / 60 / 60;
-        int minute1 = (int)persecond / 60;
-        int minute = (int)(persecond / 60 - hour * 60);
-        int second = (int)(persecond - minute1 * 60);
+        int hour = (int)bestTime / 60 / 60;
+        int totalMinutes = (int)bestTime / 60;
+        int minute = (int)(bestTime / 60 - hour * 60);
+        int second = (int)(bestTime - totalMinutes * 60);
         if (gamemode == GlobalValue.GameMode.classic)
         {
             // Values above 100000000 count as unset, covering the 1000000000 written on reset.
-            if (persecond > 100000000)
+            if (bestTime > 100000000)
             {
                 // The classic rows hold best time at child 3 and average at child 4. The advanced
                 // rows use children 2 and 3, so the prefab layouts must keep these positions.
@@ -481,7 +481,7 @@ public class StaticManager : MonoBehaviour
         }
         else//高级模式
         {
-            if (persecond > 100000000)
+            if (bestTime > 100000000)
             {
                 difficultyobj.transform.GetChild(2).GetComponent<Text>().text = string.Format("{0:d2}:{1:d2}:{2:d2}", 0, 0, 0);
             }
@@ -510,9 +510,9 @@ public class StaticManager : MonoBehaviour
                 float averageSecond = allSecond / CompletionCount;
 
                 hour = (int)averageSecond / 60 / 60;
-                minute1 = (int)averageSecond / 60;
+                totalMinutes = (int)averageSecond / 60;
                 minute = (int)(averageSecond / 60 - hour * 60);
-                second = (int)(averageSecond - minute1 * 60);
+                second = (int)(averageSecond - totalMinutes * 60);
                 difficultyobj.transform.GetChild(4).GetComponent<Text>().text = string.Format("{0:d2}:{1:d2}:{2:d2}", hour, minute, second);
             }
 
@@ -528,9 +528,9 @@ public class StaticManager : MonoBehaviour
                 float averageSecond = allSecond / CompletionCount;
 
                 hour = (int)averageSecond / 60 / 60;
-                minute1 = (int)averageSecond / 60;
+                totalMinutes = (int)averageSecond / 60;
                 minute = (int)(averageSecond / 60 - hour * 60);
-                second = (int)(averageSecond - minute1 * 60);
+                second = (int)(averageSecond - totalMinutes * 60);
                 difficultyobj.transform.GetChild(3).GetComponent<Text>().text = string.Format("{0:d2}:{1:d2}:{2:d2}", hour, minute, second);
             }
         }
