@@ -67,7 +67,7 @@ public class Admob
         }
     }
 
-    public bool IsInsterstitialReady()
+    public bool IsInterstitialReady()
     {
         return interstitial.IsLoaded();
     }

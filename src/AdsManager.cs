@@ -200,7 +200,7 @@ public class AdsManager
             case AdInterType.AD_INTER_GDT:
                 return AdBridge.instance._gdtInterReady();
             case AdInterType.AD_INTER_ADMOB:
-                bool ret = Admob.instance.IsInsterstitialReady();
+                bool ret = Admob.instance.IsInterstitialReady();
                 UnityEngine.Debug.LogFormat("--admob inter real status {0}",ret);
                 if(!ret)
                 {
@@ -376,7 +376,7 @@ public class AdsManager
         ChartboostSDK.Chartboost.showInterstitial(ChartboostSDK.CBLocation.HomeScreen);
 
         }
-        else if (Admob.instance.IsInsterstitialReady())
+        else if (Admob.instance.IsInterstitialReady())
         {
             Debug.Log("admob inter ready to show!");
             Admob.instance.ShowInterstitial();

@@ -7,7 +7,7 @@ public class BoxSaveManager
 
 	public BoxSaveLevel[] BoxSavesDataOfEasy;
 	public BoxSaveLevel[] BoxSavesDataOfMedium;
-	public BoxSaveLevel[] BoxSavesDataOfhard;
+	public BoxSaveLevel[] BoxSavesDataOfHard;
 
 	private BoxSaveManager(){}
 

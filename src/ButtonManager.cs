@@ -1527,7 +1527,7 @@ public class ButtonManager : MonoBehaviour
 		}
 		// The comparison is strictly greater than. At exactly videoTime seconds after the stamp
 		// the countdown still shows "00:00" for that second.
-		if (GetSecFrom2010() > PlayerPrefs.GetInt("videoTime") + videoTime)
+		if (GetSecFrom2015() > PlayerPrefs.GetInt("videoTime") + videoTime)
 		{
 			// The activeSelf checks make the button and panel toggle once on each change of state,
 			// not on every frame.
@@ -1542,7 +1542,7 @@ public class ButtonManager : MonoBehaviour
 		{
 			// The remaining time is shown as mm:ss. For example, with a stamp of 1000, now 1050
 			// and videoTime 180: elapsed is 50 and remaining is 130, so the text reads "02:10".
-			int currentTime = GetSecFrom2010() - PlayerPrefs.GetInt("videoTime");
+			int currentTime = GetSecFrom2015() - PlayerPrefs.GetInt("videoTime");
 			int deltaMin = (videoTime - currentTime) / 60;
 			int deltaSec = videoTime - currentTime - deltaMin * 60;
 			if (!timeText.gameObject.activeSelf)
@@ -1559,7 +1559,7 @@ public class ButtonManager : MonoBehaviour
 	/// 获取自2015年起到现在的时间的秒数
 	/// </summary>
 	/// <returns></returns>
-	int GetSecFrom2010()
+	int GetSecFrom2015()
 	{
 		int result = 0;
 		DateTime zeroTime = new DateTime(2015, 1, 1, 0, 0, 0);
@@ -1582,7 +1582,7 @@ public class ButtonManager : MonoBehaviour
 		ButtonManagerOfMain.instance.tipsCountText.text = PlayerPrefs.GetInt("TipsCount").ToString();
 		// Storing the current second here starts the videoTime cooldown that ShowVideoTime counts
 		// down.
-		PlayerPrefs.SetInt("videoTime", GetSecFrom2010());
+		PlayerPrefs.SetInt("videoTime", GetSecFrom2015());
 		// The timer was paused when the purchase panel opened, so closing the panel from here
 		// resumes it.
 		TimeController.instance.isPauseTime = false;

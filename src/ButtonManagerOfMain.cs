@@ -112,7 +112,7 @@ public class ButtonManagerOfMain : MonoBehaviour
 	{
 		SoundManager.Instance.buttonSource.Play();
 		statisticsUI.SetActive(true);
-		StaticManager.instance.GetFinishLevelCount(GlobalValue.GameMode.classic, StaticManager.instance.classicObjs, StaticManager.instance.clascompletedNums);
-		StaticManager.instance.GetFinishLevelCount(GlobalValue.GameMode.advance, StaticManager.instance.advanceObjs, StaticManager.instance.advcompletedNums);
+		StaticManager.instance.ShowFinishLevelCount(GlobalValue.GameMode.classic, StaticManager.instance.classicObjs, StaticManager.instance.clascompletedNums);
+		StaticManager.instance.ShowFinishLevelCount(GlobalValue.GameMode.advance, StaticManager.instance.advanceObjs, StaticManager.instance.advcompletedNums);
 	}
 }

@@ -29,14 +29,14 @@ public class Common
     // 0 -- not chinese  1-- chinese
     public int isChineseLanguge()
     {
-        string country;
+        string language;
         using (AndroidJavaClass localeClass = new AndroidJavaClass("java/util/Locale"))
         using (AndroidJavaObject localeObj = localeClass.CallStatic<AndroidJavaObject>("getDefault"))
-        using (AndroidJavaObject USorCN = localeClass.GetStatic<AndroidJavaObject>("US"))
+        using (AndroidJavaObject usLocale = localeClass.GetStatic<AndroidJavaObject>("US"))
         {
-            country = localeObj.Call<String>("getDisplayLanguage", USorCN);
+            language = localeObj.Call<String>("getDisplayLanguage", usLocale);
         }
-        if (country.Equals("Chinese"))
+        if (language.Equals("Chinese"))
         {
             return 1;
         }

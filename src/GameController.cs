@@ -373,9 +373,9 @@ public class GameController : MonoBehaviour
     /// Resets the cells recorded by the last highlight, including same-number marks, to sprite 0.
     /// It has to run before the lists are recomputed, or the old highlight stays on screen.
     /// </summary>
-    public void ReturnNomalStatus(GameObject currentclickgird)
+    public void ReturnNomalStatus(GameObject currentclickgrid)
     {
-        if (currentclickgird != null)
+        if (currentclickgrid != null)
         {
             for (int i = 0; i < leftList.Count; i++)
             {
@@ -409,7 +409,7 @@ public class GameController : MonoBehaviour
 
 
     }
-    public void ChangeGridStatus(List<int> _left, List<int> _right, List<int> _up, List<int> _down, List<int> _squared, GameObject currentclickgird)
+    public void ChangeGridStatus(List<int> _left, List<int> _right, List<int> _up, List<int> _down, List<int> _squared, GameObject currentclickgrid)
     {
         for (int i = 0; i < _left.Count; i++)
         {
@@ -440,13 +440,13 @@ public class GameController : MonoBehaviour
 
         }
 
-        if (ButtonManager.instance.isClickTryButton && currentclickgird.transform.tag != "showNum")
+        if (ButtonManager.instance.isClickTryButton && currentclickgrid.transform.tag != "showNum")
         {
-            currentclickgird.GetComponent<SpriteRenderer>().sprite = spriteStatus[3];
+            currentclickgrid.GetComponent<SpriteRenderer>().sprite = spriteStatus[3];
         }
         else
         {
-            currentclickgird.GetComponent<SpriteRenderer>().sprite = spriteStatus[1];
+            currentclickgrid.GetComponent<SpriteRenderer>().sprite = spriteStatus[1];
         }
 
 

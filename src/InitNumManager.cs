@@ -445,7 +445,7 @@ public class InitNumManager : MonoBehaviour
                     currentGameType = "isStartGameC";
                     CurrentNumData = SaveManager.instance.classicHardSavedData;
                     CurrentTipsNumData = SaveManager.instance.classicHardSavedTipsData;
-                    CurrentTryNumData = SaveManager.instance.classicfHardSavedTryNumData;
+                    CurrentTryNumData = SaveManager.instance.classicHardSavedTryNumData;
                     if (!GlobalValue.isReStart)
                     {
                         if (LoadManager.Instance.NeedToGetSavedData(currentGameType))
@@ -453,7 +453,7 @@ public class InitNumManager : MonoBehaviour
                             GlobalValue.levelCountofHard = PlayerPrefs.GetInt("levelCountofHard");
                             savedShowNumList = GetShowNumList(SaveManager.instance.classicHardSavedData);
                             tipsNumList= GetShowNumList(SaveManager.instance.classicHardSavedTipsData);
-                            savedShowGridTryNumDic = GetSavedShowGridTryNumDicList(SaveManager.instance.classicfHardSavedTryNumData);
+                            savedShowGridTryNumDic = GetSavedShowGridTryNumDicList(SaveManager.instance.classicHardSavedTryNumData);
                         }
                         else{
                             GlobalValue.levelCountofHard = GetRandomLevel("HardMode","ChosenHardCount");
@@ -613,7 +613,7 @@ public class InitNumManager : MonoBehaviour
                     listcount = 81;
                     CurrentNumData = SaveManager.instance.advanceHardSavedData;
                     CurrentTipsNumData = SaveManager.instance.advanceHardSavedTipsData;
-                    CurrentTryNumData = SaveManager.instance.advancefHardSavedTryNumData;
+                    CurrentTryNumData = SaveManager.instance.advanceHardSavedTryNumData;
 
                     if (!GlobalValue.isReStart)
                     {
@@ -622,7 +622,7 @@ public class InitNumManager : MonoBehaviour
                             GlobalValue.levelCountofHard = PlayerPrefs.GetInt("levelCountofHardOfAdv");
                             savedShowNumList = GetShowNumList(SaveManager.instance.advanceHardSavedData);
                             tipsNumList = GetShowNumList(SaveManager.instance.advanceHardSavedTipsData);
-                            savedShowGridTryNumDic = GetSavedShowGridTryNumDicList(SaveManager.instance.advancefHardSavedTryNumData);
+                            savedShowGridTryNumDic = GetSavedShowGridTryNumDicList(SaveManager.instance.advanceHardSavedTryNumData);
                             print("savedShowGridTryNumDic.Count is : " + savedShowGridTryNumDic.Count);
                         }
                         else
@@ -637,12 +637,12 @@ public class InitNumManager : MonoBehaviour
                         GlobalValue.isReStart = false;
                     }
 
-                    for (int i = 0; i < BoxSaveManager.instance.BoxSavesDataOfhard[GlobalValue.levelCountofHard].boxList.Count; i++)
+                    for (int i = 0; i < BoxSaveManager.instance.BoxSavesDataOfHard[GlobalValue.levelCountofHard].boxList.Count; i++)
                     {
-                        answerList.Add(int.Parse(BoxSaveManager.instance.BoxSavesDataOfhard[GlobalValue.levelCountofHard].boxList[i].answer));
-                        _opeSymbolList.Add(BoxSaveManager.instance.BoxSavesDataOfhard[GlobalValue.levelCountofHard].boxList[i].oper);
-                        _gridGroupList.Add(BoxSaveManager.instance.BoxSavesDataOfhard[GlobalValue.levelCountofHard].boxList[i].group);
-                        _resultList.Add(BoxSaveManager.instance.BoxSavesDataOfhard[GlobalValue.levelCountofHard].boxList[i].result);
+                        answerList.Add(int.Parse(BoxSaveManager.instance.BoxSavesDataOfHard[GlobalValue.levelCountofHard].boxList[i].answer));
+                        _opeSymbolList.Add(BoxSaveManager.instance.BoxSavesDataOfHard[GlobalValue.levelCountofHard].boxList[i].oper);
+                        _gridGroupList.Add(BoxSaveManager.instance.BoxSavesDataOfHard[GlobalValue.levelCountofHard].boxList[i].group);
+                        _resultList.Add(BoxSaveManager.instance.BoxSavesDataOfHard[GlobalValue.levelCountofHard].boxList[i].result);
                     }
                     GlobalValue.currentLevelCount = GlobalValue.levelCountofHard;
 

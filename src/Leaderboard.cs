@@ -6,17 +6,17 @@ using GooglePlayGames.BasicApi;
 using UnityEngine.SocialPlatforms.GameCenter;
 public class Leaderboard : MonoBehaviour {
 
-	public const string LEVEL_TAOTAL_SCORE = "YOUR_LEVEL_TOTAL_SCORE_LEADERBOARD_ID";
+	public const string LEVEL_TOTAL_SCORE = "YOUR_LEVEL_TOTAL_SCORE_LEADERBOARD_ID";
 	public const string ENDLESS_BEST_SCORE = "YOUR_ENDLESS_BEST_SCORE_LEADERBOARD_ID";
 	/// <summary>
 	/// Static so that sign-in is attempted only once per app run, even when the scene reloads and
 	/// Awake runs again.
 	/// </summary>
-	static bool autherticated=false;
+	static bool authenticated=false;
 	public static Leaderboard instance { get; private set; }
 	void Awake(){
 		instance = this;
-		if(autherticated==false){
+		if(authenticated==false){
 			AuthenticateToGameCenter(
 				new AuthenticateCallBack(SocialAuthenticateCheckLeaderboard)
 			);
@@ -36,7 +36,7 @@ public class Leaderboard : MonoBehaviour {
 		Social.localUser.Authenticate((bool success) => {
 			// Set on failure too, so a failed sign-in is not retried automatically on the next
 			// Awake.
-			autherticated = true;
+			authenticated = true;
 			if (success) {
 				Debug.Log ("Login Sucess");
 			} else {
@@ -80,7 +80,7 @@ public class Leaderboard : MonoBehaviour {
 		AndroidShowToast ("show leaderboard!");
 		if(!Social.localUser.authenticated){
 		Social.localUser.Authenticate((bool success) => {
-			autherticated = true;
+			authenticated = true;
 			if (success) {
 				Debug.Log ("Login Sucess");
 				Social.ShowLeaderboardUI();

@@ -161,7 +161,7 @@ public class LoadManager : MonoBehaviour {
 		// Classic boards are always 9x9, giving 81 cells of pencil marks.
 		SaveManager.instance.classicEasySavedTryNumData = InitSavedTryNumData ("isStartGameA", "EasyTryNumDataOfClas.json", 81);
 		SaveManager.instance.classicMediumSavedTryNumData = InitSavedTryNumData ("isStartGameB", "MediumTryNumDataOfClas.json", 81);
-		SaveManager.instance.classicfHardSavedTryNumData = InitSavedTryNumData ("isStartGameC", "HardTryNumDataOfClas.json", 81);
+		SaveManager.instance.classicHardSavedTryNumData = InitSavedTryNumData ("isStartGameC", "HardTryNumDataOfClas.json", 81);
 
 
 		SaveManager.instance.advanceEasySavedData = InitSavedNumData ("isStartGameD", "EasyDataOfAdv.json");
@@ -175,7 +175,7 @@ public class LoadManager : MonoBehaviour {
 		// Advanced sizes follow the 7x7, 8x8 and 9x9 puzzle files: 49, 64 and 81 cells.
 		SaveManager.instance.advanceEasySavedTryNumData = InitSavedTryNumData ("isStartGameD", "EasyTryNumDataOfAdv.json", 49);
 		SaveManager.instance.advanceMediumSavedTryNumData = InitSavedTryNumData ("isStartGameE", "MediumTryNumDataOfAdv.json", 64);
-		SaveManager.instance.advancefHardSavedTryNumData = InitSavedTryNumData ("isStartGameF", "HardTryNumDataOfAdv.json", 81);
+		SaveManager.instance.advanceHardSavedTryNumData = InitSavedTryNumData ("isStartGameF", "HardTryNumDataOfAdv.json", 81);
 	}
 
 	void Update () {
@@ -214,8 +214,8 @@ public class LoadManager : MonoBehaviour {
 			}
 			if (ws [5].isDone) {
 				string json = System.Text.Encoding.UTF8.GetString (ws [5].bytes);
-				BoxSaveManager.instance.BoxSavesDataOfhard = JsonHelper.FromJson<BoxSaveLevel> (json);
-				Debug.Log ("Load for Android . BoxSaveManager.instance.BoxSavesDataOfHard.Length is :" + BoxSaveManager.instance.BoxSavesDataOfhard.Length);
+				BoxSaveManager.instance.BoxSavesDataOfHard = JsonHelper.FromJson<BoxSaveLevel> (json);
+				Debug.Log ("Load for Android . BoxSaveManager.instance.BoxSavesDataOfHard.Length is :" + BoxSaveManager.instance.BoxSavesDataOfHard.Length);
 				wwwIsDone [5] = true;
 			}
 

@@ -58,7 +58,7 @@ public class SaveManager
 	/// </summary>
 	public ClassicTryNumData[] classicEasySavedTryNumData = new ClassicTryNumData[81];
 	public ClassicTryNumData[] classicMediumSavedTryNumData = new ClassicTryNumData[81];
-	public ClassicTryNumData[] classicfHardSavedTryNumData = new ClassicTryNumData[81];
+	public ClassicTryNumData[] classicHardSavedTryNumData = new ClassicTryNumData[81];
 	
 
 
@@ -72,7 +72,7 @@ public class SaveManager
 	
 	public ClassicTryNumData[] advanceEasySavedTryNumData = new ClassicTryNumData[49];
 	public ClassicTryNumData[] advanceMediumSavedTryNumData = new ClassicTryNumData[64];
-	public ClassicTryNumData[] advancefHardSavedTryNumData = new ClassicTryNumData[81];
+	public ClassicTryNumData[] advanceHardSavedTryNumData = new ClassicTryNumData[81];
 
 
 

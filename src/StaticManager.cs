@@ -437,8 +437,8 @@ public class StaticManager : MonoBehaviour
 
         }
         // Both modes are redrawn even though at most one difficulty changed.
-        GetFinishLevelCount(GlobalValue.GameMode.classic, instance.classicObjs, instance.clascompletedNums);
-        GetFinishLevelCount(GlobalValue.GameMode.advance, instance.advanceObjs, instance.advcompletedNums);
+        ShowFinishLevelCount(GlobalValue.GameMode.classic, instance.classicObjs, instance.clascompletedNums);
+        ShowFinishLevelCount(GlobalValue.GameMode.advance, instance.advanceObjs, instance.advcompletedNums);
 
 
         // The panel closes only after a real reset. On error it stays open for another pick.
@@ -539,10 +539,10 @@ public class StaticManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Despite the name, this writes the counts and times into the UI. Both arrays need three
-    /// entries in easy, medium, hard order.
+    /// Writes the counts and times into the UI. Both arrays need three entries in easy, medium,
+    /// hard order.
     /// </summary>
-    public void GetFinishLevelCount(GlobalValue.GameMode gamemode, GameObject[] difficultyobj, GameObject[] completednums)
+    public void ShowFinishLevelCount(GlobalValue.GameMode gamemode, GameObject[] difficultyobj, GameObject[] completednums)
     {
         int easyLevelNum = PlayerPrefs.GetInt(InitNumManager.GetDiffcultyName(gamemode, GlobalValue.GameDiffculty.easy) + "Count");
         int mediumLevelNum = PlayerPrefs.GetInt(InitNumManager.GetDiffcultyName(gamemode, GlobalValue.GameDiffculty.medium) + "Count");
