@@ -710,7 +710,7 @@ public class ButtonManager : MonoBehaviour
 					// its mark removed.
 					if (_tryNumObjs[id, 0] == null)
 					{
-						_tryNumObjs[id, 0] = Instantiate(tryNumObj) as GameObject;
+						_tryNumObjs[id, 0] = Instantiate(tryNumObj);
 						_tryNumObjs[id, 0].name = "TryNum";
 						_tryNumObjs[id, 0].GetComponentInChildren<TextMesh>().text = "1";
 						// Child 0 of a cell holds the digit TextMesh and child 3 is the parent for
@@ -808,7 +808,7 @@ public class ButtonManager : MonoBehaviour
 					GameController.instance._showGridNumDic[id] = -1;
 					if (_tryNumObjs[id, 1] == null)
 					{
-						_tryNumObjs[id, 1] = Instantiate(tryNumObj) as GameObject;
+						_tryNumObjs[id, 1] = Instantiate(tryNumObj);
 						_tryNumObjs[id, 1].name = "TryNum";
 						_tryNumObjs[id, 1].GetComponentInChildren<TextMesh>().text = "2";
 						_tryNumObjs[id, 1].transform.SetParent(GameController.instance.currentClickedGrid.transform.GetChild(3).transform);
@@ -892,7 +892,7 @@ public class ButtonManager : MonoBehaviour
 					GameController.instance._showGridNumDic[id] = -1;
 					if (_tryNumObjs[id, 2] == null)
 					{
-						_tryNumObjs[id, 2] = Instantiate(tryNumObj) as GameObject;
+						_tryNumObjs[id, 2] = Instantiate(tryNumObj);
 						_tryNumObjs[id, 2].name = "TryNum";
 						_tryNumObjs[id, 2].GetComponentInChildren<TextMesh>().text = "3";
 						_tryNumObjs[id, 2].transform.SetParent(GameController.instance.currentClickedGrid.transform.GetChild(3).transform);
@@ -976,7 +976,7 @@ public class ButtonManager : MonoBehaviour
 					GameController.instance._showGridNumDic[id] = -1;
 					if (_tryNumObjs[id, 3] == null)
 					{
-						_tryNumObjs[id, 3] = Instantiate(tryNumObj) as GameObject;
+						_tryNumObjs[id, 3] = Instantiate(tryNumObj);
 						_tryNumObjs[id, 3].name = "TryNum";
 						_tryNumObjs[id, 3].GetComponentInChildren<TextMesh>().text = "4";
 						_tryNumObjs[id, 3].transform.SetParent(GameController.instance.currentClickedGrid.transform.GetChild(3).transform);
@@ -1060,7 +1060,7 @@ public class ButtonManager : MonoBehaviour
 					GameController.instance._showGridNumDic[id] = -1;
 					if (_tryNumObjs[id, 4] == null)
 					{
-						_tryNumObjs[id, 4] = Instantiate(tryNumObj) as GameObject;
+						_tryNumObjs[id, 4] = Instantiate(tryNumObj);
 						_tryNumObjs[id, 4].name = "TryNum";
 						_tryNumObjs[id, 4].GetComponentInChildren<TextMesh>().text = "5";
 						_tryNumObjs[id, 4].transform.SetParent(GameController.instance.currentClickedGrid.transform.GetChild(3).transform);
@@ -1144,7 +1144,7 @@ public class ButtonManager : MonoBehaviour
 					GameController.instance._showGridNumDic[id] = -1;
 					if (_tryNumObjs[id, 5] == null)
 					{
-						_tryNumObjs[id, 5] = Instantiate(tryNumObj) as GameObject;
+						_tryNumObjs[id, 5] = Instantiate(tryNumObj);
 						_tryNumObjs[id, 5].name = "TryNum";
 						_tryNumObjs[id, 5].GetComponentInChildren<TextMesh>().text = "6";
 						_tryNumObjs[id, 5].transform.SetParent(GameController.instance.currentClickedGrid.transform.GetChild(3).transform);
@@ -1227,7 +1227,7 @@ public class ButtonManager : MonoBehaviour
 					GameController.instance._showGridNumDic[id] = -1;
 					if (_tryNumObjs[id, 6] == null)
 					{
-						_tryNumObjs[id, 6] = Instantiate(tryNumObj) as GameObject;
+						_tryNumObjs[id, 6] = Instantiate(tryNumObj);
 						_tryNumObjs[id, 6].name = "TryNum";
 						_tryNumObjs[id, 6].GetComponentInChildren<TextMesh>().text = "7";
 						_tryNumObjs[id, 6].transform.SetParent(GameController.instance.currentClickedGrid.transform.GetChild(3).transform);
@@ -1311,7 +1311,7 @@ public class ButtonManager : MonoBehaviour
 					GameController.instance._showGridNumDic[id] = -1;
 					if (_tryNumObjs[id, 7] == null)
 					{
-						_tryNumObjs[id, 7] = Instantiate(tryNumObj) as GameObject;
+						_tryNumObjs[id, 7] = Instantiate(tryNumObj);
 						_tryNumObjs[id, 7].name = "TryNum";
 						_tryNumObjs[id, 7].GetComponentInChildren<TextMesh>().text = "8";
 						_tryNumObjs[id, 7].transform.SetParent(GameController.instance.currentClickedGrid.transform.GetChild(3).transform);
@@ -1394,7 +1394,7 @@ public class ButtonManager : MonoBehaviour
 					GameController.instance._showGridNumDic[id] = -1;
 					if (_tryNumObjs[id, 8] == null)
 					{
-						_tryNumObjs[id, 8] = Instantiate(tryNumObj) as GameObject;
+						_tryNumObjs[id, 8] = Instantiate(tryNumObj);
 						_tryNumObjs[id, 8].name = "TryNum";
 						_tryNumObjs[id, 8].GetComponentInChildren<TextMesh>().text = "9";
 						_tryNumObjs[id, 8].transform.SetParent(GameController.instance.currentClickedGrid.transform.GetChild(3).transform);
@@ -1561,7 +1561,6 @@ public class ButtonManager : MonoBehaviour
 	/// <returns></returns>
 	int GetSecFrom2015()
 	{
-		int result = 0;
 		DateTime zeroTime = new DateTime(2015, 1, 1, 0, 0, 0);
 
 		// Ticks are 100 ns, so dividing by 10000 gives milliseconds and dividing again by 1000
@@ -1569,8 +1568,7 @@ public class ButtonManager : MonoBehaviour
 		// DateTime.Now is local time, so changing the device clock moves the cooldown.
 		long currentDistince = (DateTime.Now.Ticks - zeroTime.Ticks) / 10000;
 		// An int holds about 68 years of seconds counted from this epoch.
-		result = (int)(currentDistince / 1000);
-		return result;
+		return (int)(currentDistince / 1000);
 	}
 
 	public void VideoCallBack()

@@ -47,7 +47,7 @@ public class MoreGameTableViewController : MonoBehaviour
 	{
 		// The row count grows as icons finish loading; the table only sees new rows when it
 		// reloads.
-		return MoreGameDataSource.instance.cellList.Count; ;
+		return MoreGameDataSource.instance.cellList.Count;
 	}
 	
 	public float GetHeightForRowInTableView( TableView tableView, int row )
@@ -61,7 +61,7 @@ public class MoreGameTableViewController : MonoBehaviour
 		MoreGameCell cell = tableView.GetReusableCell( m_cellPrefab.reuseIdentifier ) as MoreGameCell;
 		if( cell == null )
 		{
-			cell = (Instantiate(m_cellPrefab) as MoreGameCell);
+			cell = Instantiate(m_cellPrefab);
 			// Pre-increment gives names starting at 1.
 			cell.name = "MoreGameCellInstance_" + ++m_numInstancesCreated;
 			
