@@ -278,8 +278,7 @@ public class GameController : MonoBehaviour
     public IEnumerator FlashRightGrid(GameObject clickgrid)
     {
         int count = 0;
-        List<int> tempidlist = new List<int>();
-        tempidlist = instance.GetRightGrids(clickgrid);
+        List<int> tempidlist = instance.GetRightGrids(clickgrid);
         while (count != tempidlist.Count)
         {
             yield return new WaitForSeconds(0.03f);
@@ -293,8 +292,7 @@ public class GameController : MonoBehaviour
     public IEnumerator FlashLeftGrid(GameObject clickgrid)
     {
         int count = 0;
-        List<int> tempidlist = new List<int>();
-        tempidlist = instance.GetLeftGrids(clickgrid);
+        List<int> tempidlist = instance.GetLeftGrids(clickgrid);
         while (count != tempidlist.Count)
         {
             yield return new WaitForSeconds(0.03f);
@@ -308,8 +306,7 @@ public class GameController : MonoBehaviour
     public IEnumerator FlashDownGrid(GameObject clickgrid)
     {
         int count = 0;
-        List<int> tempidlist = new List<int>();
-        tempidlist = instance.GetDownGrids(clickgrid);
+        List<int> tempidlist = instance.GetDownGrids(clickgrid);
 
         while (count != tempidlist.Count)
         {
@@ -324,8 +321,7 @@ public class GameController : MonoBehaviour
     public IEnumerator FlashUpGrid(GameObject clickgrid)
     {
         int count = 0;
-        List<int> tempidlist = new List<int>();
-        tempidlist = instance.GetUpGrids(clickgrid);
+        List<int> tempidlist = instance.GetUpGrids(clickgrid);
 
         while (count != tempidlist.Count)
         {
@@ -343,8 +339,7 @@ public class GameController : MonoBehaviour
     public IEnumerator FlashSquareGrid(GameObject clickgrid)
     {
         int count = 0;
-        List<int> tempidlist = new List<int>();
-        tempidlist = instance.GetSquaredGrids(clickgrid, InitNumManager.Instance.squareDictionary);
+        List<int> tempidlist = instance.GetSquaredGrids(clickgrid, InitNumManager.Instance.squareDictionary);
 
         while (count != tempidlist.Count)
         {
@@ -546,8 +541,7 @@ public class GameController : MonoBehaviour
     {
 
         int clickid = int.Parse(currentClickedGrid.transform.name);
-        List<int> tempwrongnumlist = new List<int>();
-        tempwrongnumlist = GetWrongNumGridInNormalSprite(squaredictionary, gamemode);
+        List<int> tempwrongnumlist = GetWrongNumGridInNormalSprite(squaredictionary, gamemode);
         for (int i = 0; i < GridCenter.Instance.gridCount; i++)
         {
             if (_showGridNumDic[i] != -1 && i != clickid && _showGridNumDic[i] == _showGridNumDic[clickid])
@@ -627,9 +621,8 @@ public class GameController : MonoBehaviour
     public List<int> GetWrongNumGridInNormalSprite(Dictionary<int, List<int>> squaredictionary, GlobalValue.GameMode gamemode)
     {
         List<int> tempcorrectlist = new List<int>();
-        List<int> tempredlist = new List<int>();
 
-        tempredlist = GetTheSameNumInRedColorList(squaredictionary, gamemode);
+        List<int> tempredlist = GetTheSameNumInRedColorList(squaredictionary, gamemode);
         if (tempredlist.Count != 0)
         {
             for (int t = 0; t < tempredlist.Count; t++)
@@ -1148,8 +1141,7 @@ public class GameController : MonoBehaviour
     public bool isTheSameshowGridTryNumDic(Dictionary<int, List<int>> _showGridTryNumDic)
     {
 
-        Dictionary<int, List<int>> tempdic = new Dictionary<int, List<int>>();
-        tempdic = GetShowGridTryNumDic();
+        Dictionary<int, List<int>> tempdic = GetShowGridTryNumDic();
         for (int i = 0; i < tempdic.Count; i++)
         {
             for (int j = 0; j < tempdic[i].Count; j++)
@@ -1417,13 +1409,11 @@ public class GameController : MonoBehaviour
             //背景色
             BgChangeForNumChange(currentClickedGrid, InitNumManager.Instance.squareDictionary, GlobalValue.gameMode);
             //保存数据
-            Dictionary<int, int> tempnumdic = new Dictionary<int, int>();
             // The first undo entry is the board as loaded. Copies are pushed so later edits do not
             // change the history.
-            tempnumdic = ButtonManager.instance.ReturnNewDictionary(_showGridNumDic);
+            Dictionary<int, int> tempnumdic = ButtonManager.instance.ReturnNewDictionary(_showGridNumDic);
             chessdata.saveShowGridNumList.Add(tempnumdic);
-            Dictionary<int, List<int>> temptrynumdic = new Dictionary<int, List<int>>();
-            temptrynumdic = ButtonManager.instance.ReturnNewListDictionary(showGridTryNumDic);
+            Dictionary<int, List<int>> temptrynumdic = ButtonManager.instance.ReturnNewListDictionary(showGridTryNumDic);
             chessdata.saveShowGridTryNumDic.Add(temptrynumdic);
             chessdata.clickGridIdlist.Add(currentClickedGrid);
             StartCoroutine(SaveDataForEveryTenSecond(InitNumManager.Instance.currentGameType));
@@ -1522,8 +1512,7 @@ public class GameController : MonoBehaviour
                     SaveTipsData(GlobalValue.gameMode, GlobalValue.gameDiffculty, "TipsData", InitNumManager.Instance.CurrentTipsNumData);
                     SaveTryNumData(GlobalValue.gameMode, GlobalValue.gameDiffculty, "TryNumData", InitNumManager.Instance.CurrentTryNumData);
                     //** 特效
-                    List<int> tempredlist = new List<int>();
-                    tempredlist = GetTheSameNumInRedColorList(InitNumManager.Instance.squareDictionary, GlobalValue.gameMode);
+                    List<int> tempredlist = GetTheSameNumInRedColorList(InitNumManager.Instance.squareDictionary, GlobalValue.gameMode);
                     //闪烁中只要左右边没有红色也没有空格子就闪烁
                     if (needToFlashRowGrid(currentClickedGrid, InitNumManager.Instance.squareDictionary, GlobalValue.gameMode, tempredlist))
                     {
@@ -1540,13 +1529,11 @@ public class GameController : MonoBehaviour
                     }
 
                     //** 特效
-                    Dictionary<int, List<int>> temptrynumdic = new Dictionary<int, List<int>>();
-                    temptrynumdic = ButtonManager.instance.ReturnNewListDictionary(showGridTryNumDic);
+                    Dictionary<int, List<int>> temptrynumdic = ButtonManager.instance.ReturnNewListDictionary(showGridTryNumDic);
                     chessdata.saveShowGridTryNumDic.Add(temptrynumdic);
 
                     chessdata.clickGridIdlist.Add(GridCenter.Instance.gridNumList[i]);
-                    Dictionary<int, int> tempnumdic = new Dictionary<int, int>();
-                    tempnumdic = ButtonManager.instance.ReturnNewDictionary(_showGridNumDic);
+                    Dictionary<int, int> tempnumdic = ButtonManager.instance.ReturnNewDictionary(_showGridNumDic);
 
                     chessdata.saveShowGridNumList.Add(tempnumdic);
                     print("------- chessdata.saveShowGridTryNumDic count : " + chessdata.saveShowGridTryNumDic.Count);
@@ -1564,11 +1551,9 @@ public class GameController : MonoBehaviour
                     SaveTipsData(GlobalValue.gameMode, GlobalValue.gameDiffculty, "TipsData", InitNumManager.Instance.CurrentTipsNumData);
                     SaveTryNumData(GlobalValue.gameMode, GlobalValue.gameDiffculty, "TryNumData", InitNumManager.Instance.CurrentTryNumData);
 
-                    Dictionary<int, List<int>> temptrynumdic = new Dictionary<int, List<int>>();
-                    temptrynumdic = ButtonManager.instance.ReturnNewListDictionary(showGridTryNumDic);
+                    Dictionary<int, List<int>> temptrynumdic = ButtonManager.instance.ReturnNewListDictionary(showGridTryNumDic);
                     chessdata.saveShowGridTryNumDic.Add(temptrynumdic);
-                    Dictionary<int, int> tempnumdic = new Dictionary<int, int>();
-                    tempnumdic = ButtonManager.instance.ReturnNewDictionary(_showGridNumDic);
+                    Dictionary<int, int> tempnumdic = ButtonManager.instance.ReturnNewDictionary(_showGridNumDic);
 
                     chessdata.saveShowGridNumList.Add(tempnumdic);
 
@@ -1651,8 +1636,7 @@ public class GameController : MonoBehaviour
                 SaveTipsData(GlobalValue.gameMode, GlobalValue.gameDiffculty, "TipsData", InitNumManager.Instance.CurrentTipsNumData);
                 SaveTryNumData(GlobalValue.gameMode, GlobalValue.gameDiffculty, "TryNumData", InitNumManager.Instance.CurrentTryNumData);
                 //** 特效
-                List<int> tempredlist = new List<int>();
-                tempredlist = GetTheSameNumInRedColorList(InitNumManager.Instance.squareDictionary, GlobalValue.gameMode);
+                List<int> tempredlist = GetTheSameNumInRedColorList(InitNumManager.Instance.squareDictionary, GlobalValue.gameMode);
                 //闪烁中只要左右边没有红色也没有空格子就闪烁
                 if (needToFlashRowGrid(currentClickedGrid, InitNumManager.Instance.squareDictionary, GlobalValue.gameMode, tempredlist))
                 {
@@ -1669,11 +1653,9 @@ public class GameController : MonoBehaviour
                 }
 
                 //** 特效
-                Dictionary<int, List<int>> temptrynumdic = new Dictionary<int, List<int>>();
-                temptrynumdic = ButtonManager.instance.ReturnNewListDictionary(showGridTryNumDic);
+                Dictionary<int, List<int>> temptrynumdic = ButtonManager.instance.ReturnNewListDictionary(showGridTryNumDic);
                 chessdata.saveShowGridTryNumDic.Add(temptrynumdic);
-                Dictionary<int, int> tempnumdic = new Dictionary<int, int>();
-                tempnumdic = ButtonManager.instance.ReturnNewDictionary(_showGridNumDic);
+                Dictionary<int, int> tempnumdic = ButtonManager.instance.ReturnNewDictionary(_showGridNumDic);
 
                 chessdata.saveShowGridNumList.Add(tempnumdic);
 
@@ -1687,11 +1669,9 @@ public class GameController : MonoBehaviour
                 SaveChessData(InitNumManager.Instance.currentSavedPathName, InitNumManager.Instance.currentGameType, InitNumManager.Instance.CurrentNumData);
                 SaveTipsData(GlobalValue.gameMode, GlobalValue.gameDiffculty, "TipsData", InitNumManager.Instance.CurrentTipsNumData);
                 SaveTryNumData(GlobalValue.gameMode, GlobalValue.gameDiffculty, "TryNumData", InitNumManager.Instance.CurrentTryNumData);
-                Dictionary<int, List<int>> temptrynumdic = new Dictionary<int, List<int>>();
-                temptrynumdic = ButtonManager.instance.ReturnNewListDictionary(showGridTryNumDic);
+                Dictionary<int, List<int>> temptrynumdic = ButtonManager.instance.ReturnNewListDictionary(showGridTryNumDic);
                 chessdata.saveShowGridTryNumDic.Add(temptrynumdic);
-                Dictionary<int, int> tempnumdic = new Dictionary<int, int>();
-                tempnumdic = ButtonManager.instance.ReturnNewDictionary(_showGridNumDic);
+                Dictionary<int, int> tempnumdic = ButtonManager.instance.ReturnNewDictionary(_showGridNumDic);
 
                 chessdata.saveShowGridNumList.Add(tempnumdic);
                 chessdata.clickGridIdlist.Add(GridCenter.Instance.gridNumList[i]);
