@@ -111,8 +111,7 @@ public class GridCenter : MonoBehaviour
     /// </summary>
     public List<int> GetAroundGridIDs(GameObject grid,int size)
     {
-		List<int> list = new List<int>(){ GetLeftGridID(grid,size), GetRightGridID(grid,size), GetUpGridID(grid, size), GetDownGridID(grid, size) };
-        return list;
+		return new List<int>(){ GetLeftGridID(grid,size), GetRightGridID(grid,size), GetUpGridID(grid, size), GetDownGridID(grid, size) };
     }
 
 	/// <summary>
@@ -128,8 +127,7 @@ public class GridCenter : MonoBehaviour
 		// A cell in the first x position has no left neighbour. Without this check the id would
 		// wrap to the end of the previous line.
 		if (_thisGridRowIndex != 0) {
-            int _leftGridID = GetID(_thisGridRowIndex - 1, _thisGridColumnIndex,size);
-			return _leftGridID;
+            return GetID(_thisGridRowIndex - 1, _thisGridColumnIndex,size);
 		}
 		return -3; // it means that index is wrong
 	}
@@ -143,8 +141,7 @@ public class GridCenter : MonoBehaviour
 		// A cell in the last x position has no right neighbour. With size 9, id 8 would otherwise
 		// return 9, the first cell of the next line.
 		if (_thisGridRowIndex != size -1) {
-            int _rightGridID = GetID(_thisGridRowIndex + 1, _thisGridColumnIndex, size);
-			return _rightGridID;
+            return GetID(_thisGridRowIndex + 1, _thisGridColumnIndex, size);
 		}
 		return -3; // it means that index is wrong
 	}
@@ -156,8 +153,7 @@ public class GridCenter : MonoBehaviour
 		int _thisGridColumnIndex = GetColumnIndex (_thisGridId, size);
 		// The top line, where the vertical index is 0, has no cell above it.
 		if (_thisGridColumnIndex != 0) {
-            int _upGridID = GetID(_thisGridRowIndex  , _thisGridColumnIndex - 1,size);
-			return _upGridID;
+            return GetID(_thisGridRowIndex  , _thisGridColumnIndex - 1,size);
 		}
 		return -3; // it means that index is wrong
 	}
@@ -170,8 +166,7 @@ public class GridCenter : MonoBehaviour
         
 		// The bottom line, where the vertical index is size - 1, has no cell below it.
 		if (_thisGridColumnIndex != size -1) {
-            int _downGridID = GetID(_thisGridRowIndex, _thisGridColumnIndex + 1,size);
-			return _downGridID;
+            return GetID(_thisGridRowIndex, _thisGridColumnIndex + 1,size);
 		}
 		return -3; // it means that index is wrong
 	}
@@ -260,9 +255,9 @@ public class GridCenter : MonoBehaviour
                 //initial _showGridNumDic and TempListForshowGridNumDic
                 for (int i = 0; i < gridCount; i++)
                 {
-                    int temp3 = InitNumManager.Instance.savedShowNumList[i];
-                    GameController.instance._showGridNumDic.Add(i, temp3);
-                    GameController.instance.TempListForshowGridNumDic.Add(i, temp3);
+                    int num = InitNumManager.Instance.savedShowNumList[i];
+                    GameController.instance._showGridNumDic.Add(i, num);
+                    GameController.instance.TempListForshowGridNumDic.Add(i, num);
 
                 }
 
@@ -281,18 +276,18 @@ public class GridCenter : MonoBehaviour
 
                 for (int i = 0; i < gridCount; i++)
                 {
-                    List<int> temp2 = new List<int>();
+                    List<int> tryNumList = new List<int>();
                     // Each cell gets 9 empty pencil-mark slots, where -1 means no mark, in both
                     // modes and at every board size.
                     for (int j = 0; j < 9; j++)
                     {
-                        temp2.Add(-1);
+                        tryNumList.Add(-1);
                     }
-                    GameController.instance.showGridTryNumDic.Add(i, temp2);
+                    GameController.instance.showGridTryNumDic.Add(i, tryNumList);
 
-                    int temp3 = InitNumManager.Instance.showNumList[i];
-                    GameController.instance._showGridNumDic.Add(i, temp3);
-                    GameController.instance.TempListForshowGridNumDic.Add(i, temp3);
+                    int num = InitNumManager.Instance.showNumList[i];
+                    GameController.instance._showGridNumDic.Add(i, num);
+                    GameController.instance.TempListForshowGridNumDic.Add(i, num);
                 }
                 InitNumManager.Instance.initedShowGridTryNumDic = GameController.instance.showGridTryNumDic;
                 InitNumManager.Instance.initedShowNumList = InitNumManager.Instance.showNumList;
@@ -307,9 +302,8 @@ public class GridCenter : MonoBehaviour
                 {
 
                     //load show num
-                    int temp7 = InitNumManager.Instance.allNumList[m];
                     gridNumList[m].transform.GetChild(0).GetComponent<TextMesh>().color = Color.black;
-                    gridNumList[m].transform.GetChild(0).GetComponent<TextMesh>().text = temp7.ToString();
+                    gridNumList[m].transform.GetChild(0).GetComponent<TextMesh>().text = InitNumManager.Instance.allNumList[m].ToString();
                     gridNumList[m].transform.tag = "showNum";
                 }
                 // When progress is restored, each mark that is not -1 is rebuilt at its slot
@@ -325,26 +319,24 @@ public class GridCenter : MonoBehaviour
 
                             // Classic layout is 3 marks per line. Slot 4 gives column 1 and line
                             // 1, which places it at (0, 0), the cell centre.
-                            int temp8 = j % 3;
-                            int temp9 = j / 3;
-                            ButtonManager.instance._tryNumObjs[m, j].transform.localPosition = new Vector2(-0.4f + temp8 * 0.4f, 0.4f - temp9 * 0.4f);
+                            int x = j % 3;
+                            int y = j / 3;
+                            ButtonManager.instance._tryNumObjs[m, j].transform.localPosition = new Vector2(-0.4f + x * 0.4f, 0.4f - y * 0.4f);
                             ButtonManager.instance._tryNumObjs[m, j].GetComponent<TextMesh>().text = GameController.instance.showGridTryNumDic[m][j].ToString();
                         }
                     }
                     //load tip num
                     if (InitNumManager.Instance.allNumList[m] > 100 && InitNumManager.Instance.savedShowNumList[m] != -1)
                     {
-                        int temp7 = InitNumManager.Instance.savedShowNumList[m];
                         gridNumList[m].transform.GetChild(0).GetComponent<TextMesh>().color = new Color(0.57f, 0.34f, 0f, 1f);
-                        gridNumList[m].transform.GetChild(0).GetComponent<TextMesh>().text = temp7.ToString();
+                        gridNumList[m].transform.GetChild(0).GetComponent<TextMesh>().text = InitNumManager.Instance.savedShowNumList[m].ToString();
                     }
                     // This runs after the saved entry, so a tip number replaces it. The cell then
                     // turns black and is tagged like a fixed number.
                     if (InitNumManager.Instance.tipsNumList[m] != -1)
                     {
-                        int temp7 = InitNumManager.Instance.tipsNumList[m];
                         gridNumList[m].transform.GetChild(0).GetComponent<TextMesh>().color = Color.black;
-                        gridNumList[m].transform.GetChild(0).GetComponent<TextMesh>().text = temp7.ToString();
+                        gridNumList[m].transform.GetChild(0).GetComponent<TextMesh>().text = InitNumManager.Instance.tipsNumList[m].ToString();
                         gridNumList[m].transform.tag = "showNum";
                     }
                     // Restored boards show numbers at full size at once. A new game animates them
@@ -502,9 +494,9 @@ public class GridCenter : MonoBehaviour
                 //initial _showGridNumDic and TempListForshowGridNumDic
                 for (int i = 0; i < gridCount; i++)
                 {
-                    int temp3 = InitNumManager.Instance.savedShowNumList[i];
-                    GameController.instance._showGridNumDic.Add(i, temp3);
-                    GameController.instance.TempListForshowGridNumDic.Add(i, temp3);
+                    int num = InitNumManager.Instance.savedShowNumList[i];
+                    GameController.instance._showGridNumDic.Add(i, num);
+                    GameController.instance.TempListForshowGridNumDic.Add(i, num);
 
                 }
 
@@ -521,16 +513,16 @@ public class GridCenter : MonoBehaviour
 
                 for (int i = 0; i < gridCount; i++)
                 {
-                    List<int> temp2 = new List<int>();
+                    List<int> tryNumList = new List<int>();
                     for (int j = 0; j < 9; j++)
                     {
-                        temp2.Add(-1);
+                        tryNumList.Add(-1);
                     }
-                    GameController.instance.showGridTryNumDic.Add(i, temp2);
+                    GameController.instance.showGridTryNumDic.Add(i, tryNumList);
 
-                    int temp3 = InitNumManager.Instance.showNumList[i];
-                    GameController.instance._showGridNumDic.Add(i, temp3);
-                    GameController.instance.TempListForshowGridNumDic.Add(i, temp3);
+                    int num = InitNumManager.Instance.showNumList[i];
+                    GameController.instance._showGridNumDic.Add(i, num);
+                    GameController.instance.TempListForshowGridNumDic.Add(i, num);
                 }
                 InitNumManager.Instance.initedShowGridTryNumDic = GameController.instance.showGridTryNumDic;
                 InitNumManager.Instance.initedShowNumList = InitNumManager.Instance.showNumList;
@@ -566,21 +558,21 @@ public class GridCenter : MonoBehaviour
                             ButtonManager.instance._tryNumObjs[m, j].transform.SetParent(gridNumList[m].transform.GetChild(3).transform);
                             ButtonManager.instance._tryNumObjs[m, j].GetComponent<TextMesh>().text = GameController.instance.showGridTryNumDic[m][j].ToString();
                             //need to respect different localposition to try object according different script if case
-                            int temp8 = 0;
-                            int temp9 = 0;
+                            int x = 0;
+                            int y = 0;
                             // Marks are laid out at 5 per line for the 9x9 board, with narrower
                             // spacing. Slot 7 gives column 2 and line 1, placed at (0, 0).
                             if(GlobalValue.gameDiffculty == GlobalValue.GameDiffculty.hard){
 
-                                temp8 = j % 5;
-                                temp9 = j / 5;
-                                ButtonManager.instance._tryNumObjs[m, j].transform.localPosition = new Vector2(-0.45f + temp8 * 0.225f, -0.4f + temp9 * 0.4f);
+                                x = j % 5;
+                                y = j / 5;
+                                ButtonManager.instance._tryNumObjs[m, j].transform.localPosition = new Vector2(-0.45f + x * 0.225f, -0.4f + y * 0.4f);
                             }else{
                                 // Smaller boards use 4 marks per line. Slot 5 gives column 1 and
                                 // line 1, placed at (-0.15, 0).
-                                temp8 = j % 4;
-                                temp9 = j / 4;
-                                ButtonManager.instance._tryNumObjs[m, j].transform.localPosition = new Vector2(-0.45f + temp8 * 0.3f, -0.4f + temp9 * 0.4f);
+                                x = j % 4;
+                                y = j / 4;
+                                ButtonManager.instance._tryNumObjs[m, j].transform.localPosition = new Vector2(-0.45f + x * 0.3f, -0.4f + y * 0.4f);
                             }
 
                         }
@@ -588,15 +580,13 @@ public class GridCenter : MonoBehaviour
                     //load tip num
                     if (InitNumManager.Instance.savedShowNumList[m] != -1)
                     {
-                        int temp7 = InitNumManager.Instance.savedShowNumList[m];
                         gridNumList[m].transform.GetChild(0).GetComponent<TextMesh>().color = new Color(0.57f, 0.34f, 0f, 1f);
-                        gridNumList[m].transform.GetChild(0).GetComponent<TextMesh>().text = temp7.ToString();
+                        gridNumList[m].transform.GetChild(0).GetComponent<TextMesh>().text = InitNumManager.Instance.savedShowNumList[m].ToString();
                     }
                     if (InitNumManager.Instance.tipsNumList[m] != -1)
                     {
-                        int temp7 = InitNumManager.Instance.tipsNumList[m];
                         gridNumList[m].transform.GetChild(0).GetComponent<TextMesh>().color = Color.black;
-                        gridNumList[m].transform.GetChild(0).GetComponent<TextMesh>().text = temp7.ToString();
+                        gridNumList[m].transform.GetChild(0).GetComponent<TextMesh>().text = InitNumManager.Instance.tipsNumList[m].ToString();
                         gridNumList[m].transform.tag = "showNum";
                     }
                     gridNumList[m].transform.GetChild(0).transform.localScale = new Vector3(0.15f, 0.15f, 0.15f);

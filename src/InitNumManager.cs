@@ -241,9 +241,7 @@ public class InitNumManager : MonoBehaviour
     /// <returns></returns>
     public char[] GetChars(ClassicNumData classicnumdata)
     {
-        char[] _chars;
-        _chars = classicnumdata.allNum.ToCharArray();
-        return _chars;
+        return classicnumdata.allNum.ToCharArray();
     }
 
     /// <summary>
@@ -254,8 +252,7 @@ public class InitNumManager : MonoBehaviour
     public List<int> GetShowNumList(ClassicNumData classicnumdata)
     {
         List<int> savedShowNumList = new List<int>();
-        char[] _chars;
-        _chars = GetChars(classicnumdata);
+        char[] _chars = GetChars(classicnumdata);
         print("_chars.Length is : " + _chars.Length);
         for (int i = 0; i < _chars.Length; i++)
         {
@@ -281,8 +278,7 @@ public class InitNumManager : MonoBehaviour
         for (int i = 0; i < classictrynumdata.Length; i++)
         {
             List<int> showNumList = new List<int>();
-            char[] _chars;
-            _chars = classictrynumdata[i].tryNum.ToCharArray();
+            char[] _chars = classictrynumdata[i].tryNum.ToCharArray();
             for (int j = 0; j < _chars.Length; j++)
             {
                 if (_chars[j] == '0')
@@ -343,11 +339,11 @@ public class InitNumManager : MonoBehaviour
                     {
                         for (int j = 0; j < 9; j++)
                         {
-                            int a = i / 3;
-                            int b = j / 3;
+                            int boxColumn = i / 3;
+                            int boxRow = j / 3;
                             // Each box gets its ids in column-major order, not ascending order.
                             // Code that needs sorted ids must sort them itself.
-                            if (3 * b + a == k)
+                            if (3 * boxRow + boxColumn == k)
                             {
                                 int squareId = j * 9 + i;
                                 gridIDForSquareList.Add(squareId);
