@@ -52,7 +52,7 @@ public class AdsManager
         }
         else
         {
-            ad_removed = (UnityEngine.PlayerPrefs.GetInt(AD_REMOVED) > 0) ? true : false;
+            ad_removed = UnityEngine.PlayerPrefs.GetInt(AD_REMOVED) > 0;
         }
 
         if (ad_removed)

@@ -39,50 +39,48 @@ public class LoadManager : MonoBehaviour {
 	/// </summary>
 	public ClassicNumData InitSavedNumData(string gametype, string numdatapath)
 	{
-		ClassicNumData nullnumdata = new ClassicNumData ();
+		ClassicNumData numdata = new ClassicNumData ();
 		if (NeedToGetSavedData (gametype)) {
-			nullnumdata = SaveManager.GetSavedNumData (numdatapath);
+			numdata = SaveManager.GetSavedNumData (numdatapath);
 		}
-		return nullnumdata;
+		return numdata;
 	}
 
 	/// <summary>
-	/// The reference layout is 640x1136, so r is about 0.563. A narrower screen such as 1080x2400
-	/// gives r3 = 0.45 and r2 of about 1.25. The scaler then matches width and the orthographic
-	/// size becomes 12.5. On any other screen the scaler matches height and the camera is left
-	/// unchanged.
+	/// The reference layout is 640x1136, so referenceRatio is about 0.563. A narrower screen such
+	/// as 1080x2400 gives screenRatio = 0.45 and scale of about 1.25. The scaler then matches width
+	/// and the orthographic size becomes 12.5. On any other screen the scaler matches height and
+	/// the camera is left unchanged.
 	/// </summary>
 	public void SetUpScreen()
 	{
 		float w = 640;
 		float h = 1136;
-		float w1 = 0;
-		float h1 = 0;
-		float r2 = 0; // the currently used resolution scale
-		w1 = Screen.width;
-		h1 = Screen.height;
+		float scale = 0; // the currently used resolution scale
+		float screenWidth = Screen.width;
+		float screenHeight = Screen.height;
 		
-		float r = w/h;
+		float referenceRatio = w/h;
 		
-		float r3 = w1/h1;
+		float screenRatio = screenWidth/screenHeight;
 
-		if (r3 < r) 
+		if (screenRatio < referenceRatio) 
 		{
-			r2=r/r3;
+			scale=referenceRatio/screenRatio;
 		} 
 		
 		
 		// Requires scene objects named exactly "Canvas" and "Main Camera".
-		CanvasScaler ord = GameObject.Find ("Canvas").transform.GetComponent<CanvasScaler> ();
+		CanvasScaler scaler = GameObject.Find ("Canvas").transform.GetComponent<CanvasScaler> ();
 		Camera camera = GameObject.Find ("Main Camera").transform.GetComponent<Camera> ();
 		
-		// r2 stays 0 unless the screen is narrower than the reference ratio.
-		if (r2 == 0) {
-			ord.matchWidthOrHeight = 1;
+		// scale stays 0 unless the screen is narrower than the reference ratio.
+		if (scale == 0) {
+			scaler.matchWidthOrHeight = 1;
 		} 
 		else {
-			ord.matchWidthOrHeight = 0;
-			camera.orthographicSize = r/r3 * 10;
+			scaler.matchWidthOrHeight = 0;
+			camera.orthographicSize = referenceRatio/screenRatio * 10;
 		}
 	}
 

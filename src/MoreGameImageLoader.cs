@@ -7,14 +7,14 @@ public class MoreGameImageLoader : MonoBehaviour
 {
     private WWW www;
     private bool started;
-    private MoreGameCellInfo param;
+    private MoreGameCellInfo _cellInfo;
     private WebDownloadCallback downloadCallBack;
 
-    public void StartDownload(string url, WebDownloadCallback cb, MoreGameCellInfo obj)
+    public void StartDownload(string url, WebDownloadCallback cb, MoreGameCellInfo cellInfo)
     {
         www = new WWW(url);
         downloadCallBack = cb;
-        param = obj;
+        _cellInfo = cellInfo;
         started = true;
     }
 
@@ -22,12 +22,12 @@ public class MoreGameImageLoader : MonoBehaviour
     {
         if (started && www.isDone)
         {
-            // param must not be null here, unlike in MoreGameImageDownload.
-            param.tex = new Texture2D(4, 4, TextureFormat.DXT1, false);
-            www.LoadImageIntoTexture(param.tex);
+            // _cellInfo must not be null here, unlike in MoreGameImageDownload.
+            _cellInfo.tex = new Texture2D(4, 4, TextureFormat.DXT1, false);
+            www.LoadImageIntoTexture(_cellInfo.tex);
             if (downloadCallBack != null)
             {
-                downloadCallBack(param);
+                downloadCallBack(_cellInfo);
             }
             started = false;
             DestroyObject(gameObject);

@@ -12,8 +12,8 @@ public class PoptipMove : MonoBehaviour {
 	{
 		// Saved so that repeated pops start from the same place instead of drifting up.
 		backupPos = gameObject.transform.position;
-		float targetPos = (gameObject.transform.position.y);
-		iTween.MoveTo(gameObject, iTween.Hash("y", targetPos + 5f, "time", 2.0f, "onComplete", "OnMoveComplete", "onCompleteTarget", this.gameObject, "easetype", iTween.EaseType.easeInSine));
+		float startY = gameObject.transform.position.y;
+		iTween.MoveTo(gameObject, iTween.Hash("y", startY + 5f, "time", 2.0f, "onComplete", "OnMoveComplete", "onCompleteTarget", this.gameObject, "easetype", iTween.EaseType.easeInSine));
 	}
 
 	void OnMoveComplete()
