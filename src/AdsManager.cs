@@ -42,8 +42,8 @@ public class AdsManager
         AdBridge.instance.Init_ApplovInter();
         AdBridge.instance.Init_AdColony();
 
-        Admob.instance.Init("YOUR_ADMOB_BANNER_UNIT_ID",
-        "YOUR_ADMOB_INTERSTITIAL_UNIT_ID");
+        Admob.instance.Init(AdUnitCode.ADMOB_BANNER_ID,
+        AdUnitCode.ADMOB_INTER_ID);
             
         if (!UnityEngine.PlayerPrefs.HasKey(AD_REMOVED))
         {
