@@ -99,7 +99,7 @@ public class AdBridge
     /// 检查当前是否为中文语言
     /// </summary>
     /// <returns></returns>
-    public int isChineseLanguge()
+    public int isChineseLanguage()
     {
         return 1;
     }

@@ -27,7 +27,7 @@ public class Common
     }
 
     // 0 -- not chinese  1-- chinese
-    public int isChineseLanguge()
+    public int isChineseLanguage()
     {
         string language;
         using (AndroidJavaClass localeClass = new AndroidJavaClass("java/util/Locale"))

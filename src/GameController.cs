@@ -56,7 +56,7 @@ public class GameController : MonoBehaviour
         return gridId % size;
     }
     //取得格子的List编号中的y
-    public int GetColoumnNum(int gridId, int size)
+    public int GetColumnNum(int gridId, int size)
     {
         return gridId / size;
     }
@@ -64,9 +64,9 @@ public class GameController : MonoBehaviour
     /// This is the inverse of the two methods above. For example, GetGridId(5, 2, 9) = 5 + 9 * 2 =
     /// 23.
     /// </summary>
-    public int GetGridId(int rowNum, int coloumnNum, int size)
+    public int GetGridId(int rowNum, int columnNum, int size)
     {
-        return rowNum + size * coloumnNum;
+        return rowNum + size * columnNum;
     }
     /// <summary>
     /// Draws random ids until it finds a cell that exists and whose starting value in allNumList is
@@ -110,7 +110,7 @@ public class GameController : MonoBehaviour
 
     /// <summary>
     /// Sprite index 2 marks the cells in the chosen cell's lines and block, and index 1 marks the
-    /// chosen cell. The stored lists are replaced here, so ReturnNomalStatus can later clear
+    /// chosen cell. The stored lists are replaced here, so ReturnNormalStatus can later clear
     /// exactly these cells.
     /// </summary>
     public void ChosenGridStatus(GameObject chosenGrid, Dictionary<int, List<int>> squaredictionary)
@@ -151,11 +151,11 @@ public class GameController : MonoBehaviour
         if (ClickGrid != null)
         {
             int clickid = int.Parse(ClickGrid.transform.name);
-            int clickcoloumn = GetColoumnNum(clickid, GridCenter.chessSize);
+            int clickcolumn = GetColumnNum(clickid, GridCenter.chessSize);
             int clickrow = GetRowNum(clickid, GridCenter.chessSize);
             for (int j = clickrow - 1; j > -1; j--)
             {
-                leftIdlist.Add(GetGridId(j, clickcoloumn, GridCenter.chessSize));
+                leftIdlist.Add(GetGridId(j, clickcolumn, GridCenter.chessSize));
 
 
 
@@ -220,11 +220,11 @@ public class GameController : MonoBehaviour
         if (ClickGrid != null)
         {
             int clickid = int.Parse(ClickGrid.transform.name);
-            int clickcoloumn = GetColoumnNum(clickid, GridCenter.chessSize);
+            int clickcolumn = GetColumnNum(clickid, GridCenter.chessSize);
             int clickrow = GetRowNum(clickid, GridCenter.chessSize);
             for (int j = clickrow + 1; j < GridCenter.chessSize; j++)
             {
-                rightIdlist.Add(GetGridId(j, clickcoloumn, GridCenter.chessSize));
+                rightIdlist.Add(GetGridId(j, clickcolumn, GridCenter.chessSize));
 
 
 
@@ -241,9 +241,9 @@ public class GameController : MonoBehaviour
         if (ClickGrid != null)
         {
             int clickid = int.Parse(ClickGrid.transform.name);
-            int clickcoloumn = GetColoumnNum(clickid, GridCenter.chessSize);
+            int clickcolumn = GetColumnNum(clickid, GridCenter.chessSize);
             int clickrow = GetRowNum(clickid, GridCenter.chessSize);
-            for (int j = clickcoloumn + 1; j < GridCenter.chessSize; j++)
+            for (int j = clickcolumn + 1; j < GridCenter.chessSize; j++)
             {
                 upIdlist.Add(GetGridId(clickrow, j, GridCenter.chessSize));
 
@@ -261,9 +261,9 @@ public class GameController : MonoBehaviour
         if (ClickGrid != null)
         {
             int clickid = int.Parse(ClickGrid.transform.name);
-            int clickcoloumn = GetColoumnNum(clickid, GridCenter.chessSize);
+            int clickcolumn = GetColumnNum(clickid, GridCenter.chessSize);
             int clickrow = GetRowNum(clickid, GridCenter.chessSize);
-            for (int j = clickcoloumn - 1; j > -1; j--)
+            for (int j = clickcolumn - 1; j > -1; j--)
             {
                 downIdlist.Add(GetGridId(clickrow, j, GridCenter.chessSize));
             }
@@ -368,7 +368,7 @@ public class GameController : MonoBehaviour
     /// Resets the cells recorded by the last highlight, including same-number marks, to sprite 0.
     /// It has to run before the lists are recomputed, or the old highlight stays on screen.
     /// </summary>
-    public void ReturnNomalStatus(GameObject currentclickgrid)
+    public void ReturnNormalStatus(GameObject currentclickgrid)
     {
         if (currentclickgrid != null)
         {
@@ -504,7 +504,7 @@ public class GameController : MonoBehaviour
         {
             // Clear the old highlight first, while the lists still hold the previous cell's
             // neighbours.
-            ReturnNomalStatus(_currentclickedgrid);
+            ReturnNormalStatus(_currentclickedgrid);
             leftList.Clear();
             rightList.Clear();
             upList.Clear();
@@ -527,7 +527,7 @@ public class GameController : MonoBehaviour
     /// </summary>
     public void BgChangeForNumChange(GameObject _currentclickedgrid, Dictionary<int, List<int>> squaredictionary, GlobalValue.GameMode gamemode)
     {
-        ReturnNomalStatus(_currentclickedgrid);
+        ReturnNormalStatus(_currentclickedgrid);
         ChangeGridStatus(leftList, rightList, upList, downList, squardList, _currentclickedgrid);
         SetDifferentGridSprites(squaredictionary, gamemode);
 
@@ -701,7 +701,7 @@ public class GameController : MonoBehaviour
 
     }
     //将格子的数字颜色恢复黑色
-    public void ReturnNomalColor()
+    public void ReturnNormalColor()
     {
         for (int i = 0; i < GridCenter.Instance.gridCount; i++)
         {
@@ -720,7 +720,7 @@ public class GameController : MonoBehaviour
     /// </summary>
     public void UpdateRedNumList(Dictionary<int, List<int>> squaredictionary, GlobalValue.GameMode gamemode)
     {
-        ReturnNomalColor();
+        ReturnNormalColor();
         tempReturnNormalColorList.Clear();
         tempReturnNormalColorList = GetTheSameNumInRedColorList(squaredictionary, gamemode);
         if (tempReturnNormalColorList.Count != 0)

@@ -80,7 +80,7 @@ public class IAP : MonoBehaviour, IStoreListener
 
         AdsManager.instance.RemoveADBanner();
         AdsManager.instance.SaveAdRemove();
-        if (Common.instance.isChineseLanguge() == 0)
+        if (Common.instance.isChineseLanguage() == 0)
         {
             BuyUICallback.instance.PopTip("success");
         }
@@ -108,7 +108,7 @@ public class IAP : MonoBehaviour, IStoreListener
     private void buy_fail_cb()
     {
         Debug.Log("IAP fail ");
-        if (Common.instance.isChineseLanguge() == 0)
+        if (Common.instance.isChineseLanguage() == 0)
         {
             BuyUICallback.instance.PopTip("fail");
         }

@@ -61,7 +61,7 @@ public class LanguageManager : MonoBehaviour {
 	void Start () {
 		// Runs in Start, not Awake, because it reads Common.instance and
 		// ButtonManagerOfMain.instance, which are set up in their own Awake.
-		if (Common.instance.isChineseLanguge () == 1) {
+		if (Common.instance.isChineseLanguage () == 1) {
 			isChinese = true;
 		} else {
 			isChinese = false;

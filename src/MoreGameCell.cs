@@ -25,7 +25,7 @@ public class MoreGameCell : TableViewCell {
         {
             titleText.text = cellInfo.title;
             subTitleText.text = cellInfo.subTitle;
-            if (Common.instance.isChineseLanguge() == 0)
+            if (Common.instance.isChineseLanguage() == 0)
             {
                 enterButton.transform.GetChild(0).GetComponent<Text>().text = "Enter";
             }

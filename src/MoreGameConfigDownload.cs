@@ -40,7 +40,7 @@ public class ConfigDownload : MonoBehaviour
             MoreGameCellInfo cellInfo = new MoreGameCellInfo();
             // A value of 0 means not Chinese, so the English text is used; any other value selects
             // Chinese.
-            if (Common.instance.isChineseLanguge() == 0)
+            if (Common.instance.isChineseLanguage() == 0)
             {
                 cellInfo.title = list[i].titleen;
                 cellInfo.subTitle = list[i].subtitleen;

@@ -17,7 +17,7 @@ public class SocialShare : MonoBehaviour {
 	public void Share()
 	{
 		string strURL = "https://play.google.com/store/apps/details?id=com.zenbetix.logicsudoku";
-		if (Common.instance.isChineseLanguge() == 0)
+		if (Common.instance.isChineseLanguage() == 0)
 		{
 			SendShareMsg("“Logic Sudoku”——Sudoku and KenKen Puzzle Game. ", strURL);
 		}
