@@ -1166,21 +1166,20 @@ public class GameController : MonoBehaviour
     public void SaveChessData(string name, string gametype, ClassicNumData classicnumdata)
     {
 
-        char[] tempdic = new char[GameController.instance._showGridNumDic.Count];
+        char[] chars = new char[GameController.instance._showGridNumDic.Count];
         for (int i = 0; i < GameController.instance._showGridNumDic.Count; i++)
         {
             if (GameController.instance._showGridNumDic[i] == -1)
             {
-                tempdic[i] = '0';
+                chars[i] = '0';
             }
             else
             {
-                tempdic[i] = char.Parse(GameController.instance._showGridNumDic[i].ToString());
+                chars[i] = char.Parse(GameController.instance._showGridNumDic[i].ToString());
             }
 
         }
-        string stringdic = new string(tempdic);
-        classicnumdata.allNum = stringdic;
+        classicnumdata.allNum = new string(chars);
 
         // Sets the PlayerPrefs flag for this game type to 1 before the board is written.
         PlayerPrefs.SetInt(gametype, 1);
@@ -1192,25 +1191,24 @@ public class GameController : MonoBehaviour
     /// </summary>
     public void SaveTipsNumChessData(string name, string gametype, ClassicNumData classictipsnumdata)
     {
-        char[] tempdic = new char[GameController.instance._showGridNumDic.Count];
+        char[] chars = new char[GameController.instance._showGridNumDic.Count];
         for (int i = 0; i < GameController.instance._showGridNumDic.Count; i++)
         {
             if (GameController.instance._showGridNumDic[i] == -1)
             {
-                tempdic[i] = '0';
+                chars[i] = '0';
             }
             else if (GridCenter.Instance.gridNumList[i].tag == "showNum")
             {
-                tempdic[i] = char.Parse(GameController.instance._showGridNumDic[i].ToString());
+                chars[i] = char.Parse(GameController.instance._showGridNumDic[i].ToString());
             }
             else
             {
-                tempdic[i] = '0';
+                chars[i] = '0';
             }
 
         }
-        string stringdic = new string(tempdic);
-        classictipsnumdata.allNum = stringdic;
+        classictipsnumdata.allNum = new string(chars);
 
 
         SaveManager.SaveChessData(name, classictipsnumdata);
@@ -1240,30 +1238,28 @@ public class GameController : MonoBehaviour
             }
             if (templistcount != -1)
             {
-                char[] tempdic = new char[GridCenter.chessSize];
+                char[] chars = new char[GridCenter.chessSize];
                 for (int j = 0; j < showGridTryNumDic[i].Count; j++)
                 {
                     if (showGridTryNumDic[i][j] != -1)
                     {
-                        tempdic[j] = char.Parse(showGridTryNumDic[i][j].ToString());
+                        chars[j] = char.Parse(showGridTryNumDic[i][j].ToString());
                     }
                     else
                     {
-                        tempdic[j] = '0';
+                        chars[j] = '0';
                     }
                 }
-                string stringdic = new string(tempdic);
-                classictrynumdata[i].tryNum = stringdic;
+                classictrynumdata[i].tryNum = new string(chars);
             }
             else
             {
-                char[] tempdic = new char[GridCenter.chessSize];
-                for (int j = 0; j < tempdic.Length; j++)
+                char[] chars = new char[GridCenter.chessSize];
+                for (int j = 0; j < chars.Length; j++)
                 {
-                    tempdic[j] = '0';
+                    chars[j] = '0';
                 }
-                string stringdic = new string(tempdic);
-                classictrynumdata[i].tryNum = stringdic;
+                classictrynumdata[i].tryNum = new string(chars);
             }
         }
         SaveManager.SaveChessTryNumData(name, classictrynumdata);
