@@ -80,7 +80,7 @@ public class LoadManager : MonoBehaviour {
 		} 
 		else {
 			scaler.matchWidthOrHeight = 0;
-			camera.orthographicSize = referenceRatio/screenRatio * 10;
+			camera.orthographicSize = scale * 10;
 		}
 	}
 
